@@ -291,6 +291,14 @@ namespace FirmwareUpgrade
 
         private void PrintLogMsg(String text)
         {
+            AppendLogLine(richTextBox3, text);
+        }
+
+        /// <summary>
+        /// Appends a timestamped line to a log box; the main window's log uses it too.
+        /// </summary>
+        public static void AppendLogLine(RichTextBox richTextBox3, String text)
+        {
             // Prefixes the time with a four-digit fraction of a second, e.g. "14:05:09 1234
             // text".
             String txt = String.Format("{0}  {1}", DateTime.Now.ToString("HH:mm:ss ffff"), text);

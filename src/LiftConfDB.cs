@@ -206,8 +206,7 @@ namespace FirmwareUpgrade
         {
             bool bRet = false;
             DataTable dt = null;
-            // An exception before Close leaves the connection open, so the next Open on it will
-            // fail.
+            // The catch closes the connection too, so a failed read leaves it usable.
             try
             {
                 /*
@@ -249,6 +248,7 @@ namespace FirmwareUpgrade
             }
             catch (Exception ex)
             {
+                conn.Close();
                 Console.WriteLine("readVerInfoToTable throws exception:" + ex.Message);
             }
             return bRet;
@@ -327,7 +327,7 @@ namespace FirmwareUpgrade
                                 {
                                     object obj = dt.Rows[i][0];
                                     // Parsing through text makes a stored value above 255 throw,
-                                    // which lands in the catch with the connection left open.
+                                    // which lands in the catch, where the connection is closed.
                                     LBCList[i] = byte.Parse(obj.ToString());
                                 }
                                 bRet = true;
@@ -427,6 +427,7 @@ namespace FirmwareUpgrade
             }
             catch (Exception ex)
             {
+                conn.Close();
                 Console.WriteLine("readConfDataToTable throws exception:" + ex.Message);
             }
 

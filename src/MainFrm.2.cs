@@ -281,8 +281,9 @@ namespace FirmwareUpgrade
 
                     // Floor encoding, the inverse of the save path. Codes 0 to 4 stand for floors
                     // -5 to -1, codes 100 to 102 stand for -6 to -8, and any other code c stands
-                    // for floor c - 4. For example, 3 is floor -2 and 7 is floor 3.
-                    if (val < (4 + 100) && val > 0)
+                    // for floor c - 4. For example, 3 is floor -2 and 7 is floor 3. Codes 0 to 103
+                    // are taken, 0 (floor -5) included; an unused pair (0xFF) is skipped.
+                    if (val < (4 + 100) && val >= 0)
                     {
                         string s1 = "";
 
@@ -813,6 +814,19 @@ namespace FirmwareUpgrade
             // the room tags 1 to 20.
             doblCheckBox.Tag = 100;
             dodlFlowLayoutPanel.Controls.Add(doblCheckBox);
+            // Index 0 is front and index 1 is back. Both the load and save paths use these
+            // indexes as the stored byte.
+            AddRoomControls(dodlFlowLayoutPanel, this.AddDoubOpenDoorLiftCtrl_CheckedChanged,
+                            Program.fuLanguage.look("LCS.Front"), Program.fuLanguage.look("LCS.Back"));
+
+            mainFlowLayoutPanel.Controls.Add(dodlGroupBox);
+        }
+
+        /// <summary>
+        /// Adds a CheckBox and a ComboBox for each of the rooms 1 to 20, both tagged with the room.
+        /// </summary>
+        private void AddRoomControls(FlowLayoutPanel panel, EventHandler roomCheckedChanged, params string[] comboTexts)
+        {
             // Each room adds its checkbox first and its combo second. The handlers rely on this
             // order, because a room's flag is set before its combo is reached.
             for (int i = 1; i <= 20; i++)
@@ -827,23 +841,18 @@ namespace FirmwareUpgrade
                 item.Text = Program.fuLanguage.look("LCS.comBox1Room") + i.ToString().PadLeft(2, '0');
                 item.Size = new Size(60, 40);
                 item.Margin = new Padding(10, -10, 0, 2);
-                item.CheckedChanged += new EventHandler(this.AddDoubOpenDoorLiftCtrl_CheckedChanged);
-                dodlFlowLayoutPanel.Controls.Add(item);
+                item.CheckedChanged += roomCheckedChanged;
+                panel.Controls.Add(item);
 
                 ComboBox box = new ComboBox();
                 box.Tag = i;
                 box.Size = new Size(70, 40);
-                box.Items.AddRange(new object[]{Program.fuLanguage.look("LCS.Front"),
-                                                Program.fuLanguage.look("LCS.Back")});
-                // Index 0 is front and index 1 is back. Both the load and save paths use these
-                // indexes as the stored byte.
+                box.Items.AddRange(comboTexts);
                 box.SelectedIndex = 0;
                 box.Margin = new Padding(0, 8, 10, 2);
                 box.Left = item.Left + item.Width;
-                dodlFlowLayoutPanel.Controls.Add(box);
+                panel.Controls.Add(box);
             }
-
-            mainFlowLayoutPanel.Controls.Add(dodlGroupBox);
         }
 
         /// <summary>
@@ -1035,6 +1044,160 @@ namespace FirmwareUpgrade
                 liftDB.RCLList[i] = roomCallLiftInfo[i];
             }
             liftDB.saveConfDataToTable("roomCallLift");
+        }
+
+        private void AddRoomCallLiftControl()
+        {
+            mainFlowLayoutPanel.Controls.Add(rclCheckBox);
+            // The combo's index is the room's byte: 0 or 1.
+            AddRoomControls(rclFlowLayoutPanel, this.RoomCallLiftCtrl_CheckedChanged,
+                            Program.fuLanguage.look("LCS.rclLift1"), Program.fuLanguage.look("LCS.rclLift2"));
+            mainFlowLayoutPanel.Controls.Add(rclGroupBox);
+        }
+
+        /// <summary>
+        /// A room that may not call the lift has its combo disabled.
+        /// </summary>
+        private void RoomCallLiftCtrl_CheckedChanged(object sender, EventArgs e)
+        {
+            CheckBox room = (CheckBox)sender;
+            foreach (Control item in rclFlowLayoutPanel.Controls)
+            {
+                if (item is ComboBox && item.Tag.Equals(room.Tag))
+                    item.Enabled = room.Checked;
+            }
+        }
+
+        private void RoomCLift_CheckedChanged(object sender, EventArgs e)
+        {
+            rclCheckBox.Text = Program.fuLanguage.look(rclCheckBox.Checked ? "LCS.CheckBoxNo" : "LCS.CheckBoxAll");
+            foreach (Control item in rclFlowLayoutPanel.Controls)
+            {
+                if (item is CheckBox)
+                    ((CheckBox)item).Checked = rclCheckBox.Checked;
+            }
+        }
+
+        /// <summary>
+        /// The inverse of SetRoomCallLiftData: byte n-1 is room n's combo index, or
+        /// RECORD_TYPE_UNKNOW when the room is unticked; bytes 20 to 29 are RECORD_TYPE_UNKNOW.
+        /// </summary>
+        private void GetRoomCallLiftData()
+        {
+            roomCallLiftInfo = new byte[30];
+            for (int i = 0; i < 30; i++)
+            {
+                roomCallLiftInfo[i] = RECORD_TYPE_UNKNOW;
+            }
+            // Each room's checkbox comes before its combo.
+            bool[] flag = new bool[20];
+            foreach (Control item in rclFlowLayoutPanel.Controls)
+            {
+                int num = int.Parse(item.Tag.ToString());
+                if (item is CheckBox)
+                    flag[num - 1] = ((CheckBox)item).Checked;
+                else if (item is ComboBox && flag[num - 1])
+                    roomCallLiftInfo[num - 1] = (byte)((ComboBox)item).SelectedIndex;
+            }
+        }
+
+        private void addDobItemBtnFunction(string floor, string door)
+        {
+            dataGridView1.Rows.Add(floor, door);
+        }
+
+        private void addDobItemBtn_Click(object sender, EventArgs e)
+        {
+            // The block holds ten (floor, door) pairs.
+            if (dataGridView1.RowCount >= 10)
+            {
+                PrintMsg("At most 10 double-open floors.", 0);
+                return;
+            }
+            addDobItemBtnFunction(dobFloorComboBox.Text, dobDoorComboBox.Text);
+        }
+
+        private void comDelBtn_Click(object sender, EventArgs e)
+        {
+            DeleteCurrentRow(dataGridView1);
+        }
+
+        private static void DeleteCurrentRow(DataGridView grid)
+        {
+            if (grid.CurrentRow != null)
+                grid.Rows.Remove(grid.CurrentRow);
+        }
+
+        private void AddVirtualRoomNumConf()
+        {
+            mainFlowLayoutPanel.Controls.Add(dataGridView2);
+            mainFlowLayoutPanel.Controls.Add(vrFlowLayoutPanel);
+        }
+
+        private void vrAddBtn_Click(object sender, EventArgs e)
+        {
+            // The block holds 55 rows.
+            if (dataGridView2.RowCount >= 55)
+            {
+                PrintMsg("At most 55 virtual rooms.", 0);
+                return;
+            }
+            dataGridView2.Rows.Add(vrRoomNumericUpDown.Value.ToString(), vrVRoomNumericUpDown.Value.ToString());
+        }
+
+        private void vrDelBtn_Click(object sender, EventArgs e)
+        {
+            DeleteCurrentRow(dataGridView2);
+        }
+
+        /// <summary>
+        /// 55 rows of 4 bytes: room high, room low, virtual room high, virtual room low. Unused
+        /// rows are RECORD_TYPE_UNKNOW.
+        /// </summary>
+        private void GetVRoomNumData()
+        {
+            vRoomNumInfo = new byte[220];
+            for (int i = 0; i < 220; i++)
+            {
+                vRoomNumInfo[i] = RECORD_TYPE_UNKNOW;
+            }
+            for (int i = 0; i < dataGridView2.RowCount; i++)
+            {
+                int room = Convert.ToInt32(dataGridView2.Rows[i].Cells[0].Value);
+                int vRoom = Convert.ToInt32(dataGridView2.Rows[i].Cells[1].Value);
+                vRoomNumInfo[i * 4] = (byte)(room >> 8);
+                vRoomNumInfo[i * 4 + 1] = (byte)(room & 0xFF);
+                vRoomNumInfo[i * 4 + 2] = (byte)(vRoom >> 8);
+                vRoomNumInfo[i * 4 + 3] = (byte)(vRoom & 0xFF);
+            }
+        }
+
+        /// <summary>
+        /// Shows every row whose room is not 0xFFFF.
+        /// </summary>
+        private void SetVRoomNumData(byte[] info)
+        {
+            dataGridView2.Rows.Clear();
+            for (int i = 0; i < 55; i++)
+            {
+                int room = (info[i * 4] << 8) | info[i * 4 + 1];
+                int vRoom = (info[i * 4 + 2] << 8) | info[i * 4 + 3];
+                if (room != 0xFFFF)
+                    dataGridView2.Rows.Add(room.ToString(), vRoom.ToString());
+            }
+        }
+
+        private void SaveVRoomNumData()
+        {
+            // get array data
+            GetVRoomNumData();
+
+            // transform data
+            for (int i = 0; i < 220; i++)
+            {
+                liftDB.VRCList[i] = vRoomNumInfo[i];
+            }
+            liftDB.saveConfDataToTable("vrRoomConf");
         }
 
 

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 using FWUpgradeLib;
 using System.IO;
 using System.Linq;
@@ -8,11 +10,412 @@ using System.Threading;
 using FluentFTP;
 using System.Data.SQLite;
 using Encryptor;
+using FirmwareUpgrade.ServicePacket;
 
 namespace FirmwareUpgrade
 {
     public partial class MainFrm : Form
     {
+        private SerialPortPro ComPort;
+        private LiftConfDB liftDB;
+        /// <summary>
+        /// The lift protocols of db/config.xml; FrmProConf reloads it after every change.
+        /// </summary>
+        public static List<ConfInfo> protocolList = new List<ConfInfo>();
+        private FrmProConf frmProConf;
+
+        private byte[] fw;
+        // The five settings blocks as the device holds them.
+        private byte[] liftInfo = new byte[20];
+        private byte[] liftCheckInfo = new byte[10];
+        private byte[] doubOpenDoorInfo = new byte[40];
+        private byte[] roomCallLiftInfo = new byte[30];
+        private byte[] vRoomNumInfo = new byte[220];
+
+        private SynchronizationContext _syncContext;
+        private SynchronizationContext mainThreadSynContext;
+        private Thread DownLoadthread;
+        private bool DownloadthreadFlag = false;
+        private int CurLine = 0;
+        private const int RECORD_TYPE_UNKNOW = FileClass.RECORD_TYPE_UNKNOW;
+
+        // Created by AddLiftStatusCheckArea.
+        private Label setLiftNumLabel;
+        private ComboBox liftNum1comboBox;
+        private ComboBox liftNum2comboBox;
+        private ComboBox liftNum3comboBox;
+        private ComboBox liftNum4comboBox;
+        private ComboBox liftNum5comboBox;
+        private ComboBox liftNum6comboBox;
+        private ComboBox liftNum7comboBox;
+
+        public MainFrm()
+        {
+            InitializeComponent();
+            _syncContext = SynchronizationContext.Current;
+
+            ComPort = new SerialPortPro();
+            liftDB = new LiftConfDB();
+            comboBox1.Items.AddRange(System.IO.Ports.SerialPort.GetPortNames());
+            for (int f = -8; f <= 95; f++)
+            {
+                if (f != 0)
+                    dobFloorComboBox.Items.Add(f.ToString());
+            }
+            dobFloorComboBox.SelectedIndex = 8;
+            AddLiftStatusCheckArea();
+            // Wired once AddLiftStatusCheckArea has made the lift-number boxes that it shows.
+            setLiftNumCombox.SelectedIndexChanged += new EventHandler(this.ShowLiftNumInputBox_ValueChanged);
+
+            // A new install has no protocol list yet: write the built-in one.
+            if (!File.Exists("db/config.xml"))
+                XmlReadWriteUtils.WriteXmlFile();
+            protocolList.Clear();
+            XmlReadWriteUtils.ReadXmlFile(protocolList);
+            UpdateProtocolComboBox();
+            FrmProConf.SomeEvent += FrmProConf_SomeEvent;
+            FrmProConf.SolmeviaEvent += FrmProConf_SolmeviaEvent;
+
+            SetLanguageText();
+            PrintMsg("Lift protocol list version:" + XmlReadWriteUtils.ReadConfXmlFileVer("db\\config.xml"), 2);
+            readDBDataUpdate();
+            readFWUpdatePackageInfo();
+        }
+
+        /// <summary>
+        /// Appends a timestamped line to the log box, or to the debug box for type 1 (the device's
+        /// debug output). Worker threads may call it.
+        /// </summary>
+        public void PrintMsg(string text, int type)
+        {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new Action<string, int>(PrintMsg), text, type);
+                return;
+            }
+            FrmProConf.AppendLogLine(type == 1 ? richTextBox2 : richTextBox1, text);
+        }
+
+        /// <summary>
+        /// Opens the port typed or chosen in comboBox1, or closes it when it is open.
+        /// </summary>
+        private void OpenComPort()
+        {
+            if (ComPort.GetSerialPortOpenFlag() == false)
+            {
+                if (ComPort.OpenCom(comboBox1.Text, 9600) == true)
+                {
+                    button1.Text = Program.fuLanguage.look("LCS.button1_close");
+                    comboBox1.Enabled = false;
+                    PrintMsg("Serial port " + comboBox1.Text + " is open.", 0);
+                }
+                else
+                {
+                    MessageBoxEX.Show(Program.fuLanguage.look("LCS.OpenFail"), Program.fuLanguage.look("LCS.Notice"), MessageBoxButtons.OK, Program.fuLanguage.look("LCS.okHandle"));
+                }
+            }
+            else
+            {
+                ComPort.CoseCom();
+                ComPort.CoseCom115200();
+                button1.Text = Program.fuLanguage.look("LCS.button1_open");
+                comboBox1.Enabled = true;
+                PrintMsg("Serial port " + comboBox1.Text + " is closed.", 0);
+            }
+        }
+
+        /// <summary>
+        /// Runs the first step of a device job on the worker thread; ParseBackOK runs the rest of
+        /// the chain from the reply.
+        /// </summary>
+        private void doBackDoWork_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
+        {
+            if (ComPort.GetSerialPortOpenFlag() == false)
+            {
+                PrintMsg("The serial port is not open!", 0);
+                return;
+            }
+
+            byte handle;
+            byte[] data;
+            string step;
+            byte[] vRevLiftBuf;
+            switch ((string)e.Argument)
+            {
+                case "CHECKVERSION":
+                    handle = UART_CMD.HANDLE_CHECK_VERSION;
+                    data = new byte[0];
+                    step = "version-C1";
+                    break;
+                case "DOWNLOAD_CONFIG":
+                    GetLiftControlData();
+                    handle = UART_CMD.HANDLE_DOWNLOAD_BASE_CONF;
+                    data = liftInfo;
+                    step = "down-80";
+                    break;
+                default: // "UPLOAD_CONFIG"
+                    handle = UART_CMD.HANDLE_UPLOAD_BASE_CONF;
+                    data = new byte[20];
+                    step = "up-81";
+                    break;
+            }
+
+            PrintMsg("Sending " + step + ",please wait...", 0);
+            if (ComPort.SendLiftCmd(handle, data, 3000, out vRevLiftBuf) == true)
+            {
+                timer2.Enabled = true;
+                PrintMsg("Reply " + step + ". \n" + ComPort.RevLiftBuf.RevBufToString(), 0);
+                ParseFrame(ComPort.RevLiftBuf, false);
+            }
+            else
+            {
+                PrintMsg("Device timeout(" + step + ")", 0);
+            }
+        }
+
+        private void ParseFrame(UartRev RevBuf, bool Flag)
+        {
+            if (RevBuf.Header1 == 'O' || RevBuf.Header1 == 'U')
+                ParseBackOK(RevBuf, Flag);
+            else if (RevBuf.Header1 == 'E')
+                ParseBackER(RevBuf, Flag);
+        }
+
+        /// <summary>
+        /// Shows the five blocks that the read chain brought from the device.
+        /// </summary>
+        private void OnConnected(object state)
+        {
+            SetLiftControlData(liftInfo);
+            SetLiftCheckData(liftCheckInfo);
+            SetDoubOpenDoorData(doubOpenDoorInfo);
+            SetRoomCallLiftData(roomCallLiftInfo);
+            SetVRoomNumData(vRoomNumInfo);
+        }
+
+        /// <summary>
+        /// Takes the debug frames (handle 0xF0) that the receive thread queued and parses them, so
+        /// that the filter boxes decide what is printed.
+        /// </summary>
+        private void timer2_Tick(object sender, EventArgs e)
+        {
+            for (int i = 0; i < ComPort.Rev.Count; i++)
+            {
+                UartRev frame = ComPort.Rev[i];
+                if (frame.Handle == 0xF0)
+                {
+                    ComPort.Rev.RemoveAt(i--);
+                    ParseFrame(frame, false);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The end of a successful flash.
+        /// </summary>
+        private void ShowDownLoadResult()
+        {
+            _syncContext.Post(RefreshMsg, "Firmware download success, file len=" + fw.Length);
+            DownloadthreadFlag = false;
+            _syncContext.Post(state => unlockOperate(), null);
+        }
+
+        private void FWListComboBox_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            // The list is refilled after every load, which leaves no choice.
+            if (FWListComboBox.SelectedIndex < 0)
+                return;
+            if (liftDB.readVerInfoToTable(FWListComboBox.Text))
+            {
+                // oldFWInfo holds version, remark and path; the chosen package becomes the current one.
+                liftDB.FWUList[0] = liftDB.oldFWInfo[2];
+                liftDB.FWUList[1] = liftDB.oldFWInfo[0];
+                liftDB.saveConfDataToTable("fwUpdate");
+                readFWUpdatePackageInfo();
+            }
+        }
+
+        private void UpdateProtocolComboBox()
+        {
+            int index = comboBox3.SelectedIndex;
+            comboBox3.Items.Clear();
+            foreach (ConfInfo info in protocolList)
+            {
+                comboBox3.Items.Add(info.getProtocolNumFunction() + "-" + info.getProtocolNameFunction());
+            }
+            if (index < comboBox3.Items.Count)
+                comboBox3.SelectedIndex = index;
+        }
+
+        /// <summary>
+        /// Enables the option boxes that the chosen protocol supports; the others are disabled and
+        /// unticked.
+        /// </summary>
+        private void comboBox3_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (comboBox3.SelectedIndex < 0)
+                return;
+            ConfInfo info = protocolList[comboBox3.SelectedIndex];
+            EnableOption(liftStatusCheckBox, info.getLliftAddressFunction());
+            EnableOption(doubleODCheckBox, info.getDoubleDoorFunction());
+            EnableOption(roomCLCheckBox, info.getDifferAptFunction());
+            EnableOption(vRoomNumCheckBox, info.getVirtualAptFunction());
+            EnableOption(thirdPartyDevAddrCheckBox, info.getThirdPartyAddrFunction());
+            EnableOption(publicFloorCheckBox, info.getPublicFloorSettingsFunction());
+        }
+
+        private static void EnableOption(CheckBox box, int flag)
+        {
+            box.Enabled = flag != 0;
+            if (!box.Enabled)
+                box.Checked = false;
+        }
+
+        private void FrmProConf_SomeEvent(object sender, EventArgs e)
+        {
+            UpdateProtocolComboBox();
+        }
+
+        private void FrmProConf_SolmeviaEvent(object sender, SolmeviaEventArgs e)
+        {
+            try
+            {
+                FtpService.UploadFile(e.Message);
+                PrintMsg("Upload " + e.Message + " to the FTP server " + Settings.Default.FtpHost + " success.", 0);
+            }
+            catch (Exception ex)
+            {
+                PrintMsg("Upload " + e.Message + " throws exception:" + ex.Message, 0);
+            }
+        }
+
+        private void proConfButton_Click(object sender, EventArgs e)
+        {
+            if (frmProConf == null || frmProConf.IsDisposed)
+                frmProConf = new FrmProConf();
+            frmProConf.UpdateShowLiftProItemFunction();
+            if (!frmProConf.Visible)
+                frmProConf.Show(this);
+            frmProConf.Activate();
+        }
+
+        /// <summary>
+        /// Prints a picture of the settings page: page setup first, then the print preview.
+        /// </summary>
+        private void printButton_Click(object sender, EventArgs e)
+        {
+            Bitmap bitmap = new Bitmap(settingsTabPage.Width, settingsTabPage.Height);
+            settingsTabPage.DrawToBitmap(bitmap, new Rectangle(0, 0, bitmap.Width, bitmap.Height));
+            imageDocument document = new imageDocument(bitmap);
+            if (document.ShowPageSettingsDialog() == DialogResult.OK)
+                document.showPrintPreviewDialog();
+        }
+
+        private void languageComboBox_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            // The door cells hold texts of the language in force, which GetDoubOpenDoorData
+            // compares with: carry them over.
+            string[] oldDoors = DoorTexts();
+            Program.fuLanguage.setLanguage(languageComboBox.SelectedIndex == 1 ? Language.English : Language.Chinese);
+            string[] doors = DoorTexts();
+            foreach (DataGridViewRow row in dataGridView1.Rows)
+            {
+                int door = Array.IndexOf(oldDoors, row.Cells[1].Value);
+                if (door >= 0)
+                    row.Cells[1].Value = doors[door];
+            }
+            SetLanguageText();
+        }
+
+        private string[] DoorTexts()
+        {
+            return new[] { Program.fuLanguage.look("LCS.Front"), Program.fuLanguage.look("LCS.Back"), Program.fuLanguage.look("LCS.Both") };
+        }
+
+        /// <summary>
+        /// Sets every text of the window in the current language.
+        /// </summary>
+        private void SetLanguageText()
+        {
+            Language lang = Program.fuLanguage;
+            Text = lang.look("LCS.title");
+            portLabel.Text = lang.look("LCS.portLabel");
+            button1.Text = lang.look(ComPort.GetSerialPortOpenFlag() ? "LCS.button1_close" : "LCS.button1_open");
+            button8.Text = lang.look("LCS.button8");
+            proConfButton.Text = lang.look("LCS.ProList");
+            printButton.Text = lang.look("LCS.print");
+            LoadBinbutton.Text = lang.look("LCS.LoadBinbutton");
+            button9.Text = lang.look("LCS.button9");
+            button16.Text = lang.look("LCS.button16");
+            button13.Text = lang.look("LCS.button13");
+            button17.Text = lang.look("LCS.button17");
+            button18.Text = lang.look("LCS.button18");
+            settingsTabPage.Text = lang.look("LCS.settingsPage");
+            debugTabPage.Text = lang.look("LCS.debugPage");
+            protocolLabel.Text = lang.look("LCS.protocolLabel");
+            lowestFloorLabel.Text = lang.look("LCS.lowestFloorLabel");
+            basementLabel.Text = lang.look("LCS.basementLabel");
+            durationLabel.Text = lang.look("LCS.durationLabel");
+
+            liftStatusCheckBox.Text = lang.look("LCS.liftStatusCheckBox");
+            doubleODCheckBox.Text = lang.look("LCS.doubleODCheckBox");
+            roomCLCheckBox.Text = lang.look("LCS.roomCLCheckBox");
+            vRoomNumCheckBox.Text = lang.look("LCS.vRoomNumCheckBox");
+            thirdPartyDevAddrCheckBox.Text = lang.look("LCS.thirdPartyDevAddrCheckBox");
+            publicFloorCheckBox.Text = lang.look("LCS.publicFloorCheckBox");
+            setLiftCountLabel.Text = lang.look("LCS.setLiftCountLabel");
+            setLiftNumLabel.Text = lang.look("LCS.setLiftNumLabel");
+            comFloorDoorTypeLabel.Text = lang.look("LCS.comFloorDoorTypeLabel");
+            thirdPartyDevAddrLabel.Text = lang.look("LCS.thirdPartyDevAddrLabel");
+            formPublicFloor1.LabelText = lang.look("LCS.publicFloorLabel");
+            dodlGroupBox.Text = lang.look("LCS.dodlGroupBox");
+            rclGroupBox.Text = lang.look("LCS.rclGroupBox");
+            doblCheckBox.Text = lang.look(doblCheckBox.Checked ? "LCS.CheckBoxNo" : "LCS.CheckBoxAll");
+            rclCheckBox.Text = lang.look(rclCheckBox.Checked ? "LCS.CheckBoxNo" : "LCS.CheckBoxAll");
+            floorColumn.HeaderText = lang.look("LCS.floor");
+            doorColumn.HeaderText = lang.look("LCS.door");
+            roomColumn.HeaderText = lang.look("LCS.room");
+            vRoomColumn.HeaderText = lang.look("LCS.vRoom");
+            addDobItemBtn.Text = lang.look("LCS.add");
+            vrAddBtn.Text = lang.look("LCS.add");
+            comDelBtn.Text = lang.look("LCS.comVRBtn");
+            vrDelBtn.Text = lang.look("LCS.comVRBtn");
+
+            string[] doors = DoorTexts();
+            SetItemTexts(dobDoorComboBox, doors);
+            SetRoomTexts(dodlFlowLayoutPanel, doors[0], doors[1]);
+            SetRoomTexts(rclFlowLayoutPanel, lang.look("LCS.rclLift1"), lang.look("LCS.rclLift2"));
+        }
+
+        /// <summary>
+        /// Names the room boxes (tags 1 .. 20) of a panel and sets the entries of their combos.
+        /// </summary>
+        private void SetRoomTexts(FlowLayoutPanel panel, params string[] comboTexts)
+        {
+            foreach (Control item in panel.Controls)
+            {
+                int num = int.Parse(item.Tag.ToString());
+                if (num > 30)
+                    continue;
+                if (item is CheckBox)
+                    item.Text = Program.fuLanguage.look("LCS.comBox1Room") + num.ToString().PadLeft(2, '0');
+                else if (item is ComboBox)
+                    SetItemTexts((ComboBox)item, comboTexts);
+            }
+        }
+
+        private static void SetItemTexts(ComboBox box, string[] texts)
+        {
+            if (box.Items.Count == 0)
+            {
+                box.Items.AddRange(texts);
+                box.SelectedIndex = 0;
+                return;
+            }
+            for (int i = 0; i < texts.Length; i++)
+                box.Items[i] = texts[i];
+        }
+
         /// <summary>
         /// Handles a successful reply frame by its handle byte. Several handles drive a chained
         /// exchange: after an upload reply is stored, the next upload command is sent at once, so
@@ -431,9 +834,8 @@ namespace FirmwareUpgrade
                 }
                 i = i + len;
 
-                // The progress value can exceed fw.Length by up to 3 padding bytes, while the
-                // maximum was set to fw.Length.
-                _syncContext.Post(RefreshProgress, i);
+                // The padding bytes are not counted, since the maximum was set to fw.Length.
+                _syncContext.Post(RefreshProgress, Math.Min(i, fw.Length));
             }
 
             // The CRC covers the padded image, so the device must check the same padded length
