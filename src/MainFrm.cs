@@ -160,10 +160,12 @@ namespace FirmwareUpgrade
                     break;
             }
 
+            // A timer fires only on the thread that enables it: the UI thread. The chain's own
+            // timer2.Enabled = true on this worker thread then finds it running.
+            _syncContext.Post(state => timer2.Enabled = true, null);
             PrintMsg("Sending " + step + ",please wait...", 0);
             if (ComPort.SendLiftCmd(handle, data, 3000, out vRevLiftBuf) == true)
             {
-                timer2.Enabled = true;
                 PrintMsg("Reply " + step + ". \n" + ComPort.RevLiftBuf.RevBufToString(), 0);
                 ParseFrame(ComPort.RevLiftBuf, false);
             }
