@@ -31,7 +31,7 @@ namespace FirmwareUpgrade.Tests
         /// <summary>
         /// Fills every editor of the settings page with values other than the defaults.
         /// </summary>
-        static void EditSettings(MainFrm frm)
+        internal static void EditSettings(MainFrm frm)
         {
             frm.Get<ComboBox>("comboBox3").SelectedIndex = 8;   // GiantKONE: double door, room call, third party
             frm.Get<CheckBox>("doubleODCheckBox").Checked = true;
@@ -57,12 +57,12 @@ namespace FirmwareUpgrade.Tests
             frm.Get<DataGridView>("dataGridView2").Rows.Add("1201", "301");
         }
 
-        static CheckBox Room(MainFrm frm, string panel, int room)
+        internal static CheckBox Room(MainFrm frm, string panel, int room)
         {
             return frm.Get<FlowLayoutPanel>(panel).Controls.OfType<CheckBox>().First(c => c.Tag.Equals(room));
         }
 
-        static ComboBox RoomCombo(MainFrm frm, string panel, int room)
+        internal static ComboBox RoomCombo(MainFrm frm, string panel, int room)
         {
             return frm.Get<FlowLayoutPanel>(panel).Controls.OfType<ComboBox>().First(c => c.Tag.Equals(room));
         }
