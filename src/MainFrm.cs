@@ -306,8 +306,15 @@ namespace FirmwareUpgrade
         /// </summary>
         private void printButton_Click(object sender, EventArgs e)
         {
-            Bitmap bitmap = new Bitmap(settingsTabPage.Width, settingsTabPage.Height);
-            settingsTabPage.DrawToBitmap(bitmap, new Rectangle(0, 0, bitmap.Width, bitmap.Height));
+            // Copied from the screen: Mono's Control.DrawToBitmap paints no child controls.
+            tabControl3.SelectedTab = settingsTabPage;
+            settingsTabPage.Refresh();
+            Rectangle area = settingsTabPage.RectangleToScreen(settingsTabPage.ClientRectangle);
+            Bitmap bitmap = new Bitmap(area.Width, area.Height);
+            using (Graphics graphics = Graphics.FromImage(bitmap))
+            {
+                graphics.CopyFromScreen(area.Location, Point.Empty, area.Size);
+            }
             imageDocument document = new imageDocument(bitmap);
             if (document.ShowPageSettingsDialog() == DialogResult.OK)
                 document.showPrintPreviewDialog();

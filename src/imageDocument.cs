@@ -73,13 +73,14 @@ namespace FirmwareUpgrade {
         /// <param name="objectSize"></param>
         /// <returns></returns>
         protected Rectangle GetBestFitRectangle(Rectangle toContain, Size objectSize){
-            // The container's shape, not the image's, decides which side is fitted. A box wider
-            // than high fills its full height and derives the width; otherwise the box fills its
-            // full width and derives the height. Either way, fi keeps the image's height-to-width
-            // ratio. Example: margins at (100,100) sized 900x600 and a 400x300 image give fi 0.75,
-            // a width of 600/0.75 = 800 and a centre X of 550, so the result is (150,100,800,600).
+            // The shapes of the container and the image decide which side is fitted. A box that is
+            // relatively wider than the image fills its full height and derives the width; otherwise
+            // the box fills its full width and derives the height. Either way, fi keeps the image's
+            // height-to-width ratio, and the result stays inside the box. Example: margins at
+            // (100,100) sized 900x600 and a 400x300 image give fi 0.75, a width of 600/0.75 = 800 and
+            // a centre X of 550, so the result is (150,100,800,600).
             bool wider2wider = false;
-            if( toContain.Width > toContain.Height) wider2wider = true;
+            if( (float)toContain.Width / toContain.Height > (float)objectSize.Width / objectSize.Height) wider2wider = true;
             
             // fi is the objectSize.height/objectSize.width 
             float fi = (float)objectSize.Height/(float)objectSize.Width;

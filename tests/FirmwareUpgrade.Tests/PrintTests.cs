@@ -26,10 +26,12 @@ namespace FirmwareUpgrade.Tests
             }
         }
 
-        [Fact]
-        public void PreviewPageHoldsThePictureFittedInsideTheMargins()
+        [Theory]
+        [InlineData(400, 300)]    // relatively higher than the landscape margins: fills their height
+        [InlineData(1200, 300)]   // relatively wider (as the settings page): fills their width
+        public void PreviewPageHoldsThePictureFittedInsideTheMargins(int width, int height)
         {
-            Bitmap picture = new Bitmap(400, 300);
+            Bitmap picture = new Bitmap(width, height);
             using (Graphics g = Graphics.FromImage(picture))
                 g.Clear(Color.Red);
             RecordingDocument document = new RecordingDocument(picture);
@@ -44,18 +46,19 @@ namespace FirmwareUpgrade.Tests
             Rectangle margins = document.MarginBounds;
             Rectangle fit = (Rectangle)document.Call("GetBestFitRectangle", margins, picture.Size);
             Assert.True(margins.Contains(fit));
-            Assert.Equal(margins.Height, fit.Height);
+            Assert.True(fit.Height == margins.Height || fit.Width == margins.Width);
 
-            // The page picture in pixels; the margins are in hundredths of an inch.
+            // The page picture in pixels; the margins are in hundredths of an inch. Mono's preview
+            // draws a landscape page on a portrait sheet: look at its left part.
             Bitmap image = new Bitmap(pages[0].Image);
             PaperSize paper = document.DefaultPageSettings.PaperSize;
             float scale = (float)Math.Max(image.Width, image.Height) / Math.Max(paper.Width, paper.Height);
             Func<int, int, int> pixel = (x, y) => image.GetPixel((int)(x * scale), (int)(y * scale)).ToArgb();
-            Assert.Equal(Color.Red.ToArgb(), pixel(fit.Left + fit.Width / 4, fit.Top + fit.Height / 2));
+            Assert.Equal(Color.Red.ToArgb(), pixel(fit.Left + 20, fit.Top + fit.Height / 2));
             Assert.Equal(Color.Red.ToArgb(), pixel(fit.Left + 5, fit.Bottom - 5));
-            Assert.Equal(Color.White.ToArgb(), pixel(fit.Left - 5, fit.Top + fit.Height / 2));
             Assert.Equal(Color.White.ToArgb(), pixel(margins.Left / 2, margins.Top / 2));
             Assert.Equal(Color.Black.ToArgb(), pixel(margins.Left, margins.Top + margins.Height / 2));
+            Assert.Equal(Color.White.ToArgb(), fit.Top > margins.Top ? pixel(fit.Left + 20, fit.Top - 5) : pixel(fit.Left - 5, fit.Top + 20));
         }
 
         [Fact]
