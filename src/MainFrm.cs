@@ -767,7 +767,8 @@ namespace FirmwareUpgrade
         }
 
         /// <summary>
-        /// Closes both serial connections on exit so that the port is released for other programs.
+        /// Closes both serial connections on exit so that the port is released for other programs,
+        /// and leaves the protocol window's static events.
         /// </summary>
         private void MainFrm_FormClosing(object sender, FormClosingEventArgs e)
         {
@@ -776,6 +777,8 @@ namespace FirmwareUpgrade
                 ComPort.CoseCom();
                 ComPort.CoseCom115200();
             }
+            FrmProConf.SomeEvent -= FrmProConf_SomeEvent;
+            FrmProConf.SolmeviaEvent -= FrmProConf_SolmeviaEvent;
         }
 
         /// <summary>

@@ -57,6 +57,19 @@ namespace FirmwareUpgrade.Tests
             frm.Get<DataGridView>("dataGridView2").Rows.Add("1201", "301");
         }
 
+        /// <summary>
+        /// Edits the settings page and writes it to the stand-in (button16).
+        /// </summary>
+        static MainFrm WriteEditedSettings(LiftStub stub)
+        {
+            MainFrm frm = StartOnPort(stub.PortPath);
+            EditSettings(frm);
+            frm.Press("button16");
+            Ui.WaitFor(() => frm.Log().Contains("Download complete."), "the end of the download");
+            WhenIdle(frm);
+            return frm;
+        }
+
         internal static CheckBox Room(MainFrm frm, string panel, int room)
         {
             return frm.Get<FlowLayoutPanel>(panel).Controls.OfType<CheckBox>().First(c => c.Tag.Equals(room));
@@ -109,11 +122,7 @@ namespace FirmwareUpgrade.Tests
             {
                 Ui.Run(work =>
                 {
-                    MainFrm frm = StartOnPort(stub.PortPath);
-                    EditSettings(frm);
-
-                    frm.Press("button16");
-                    Ui.WaitFor(() => frm.Log().Contains("Download complete."), "the end of the download");
+                    MainFrm frm = WriteEditedSettings(stub);
 
                     Assert.True(stub.Printed("lift frame 80: kept 20 bytes: " + Hex(frm.Get<byte[]>("liftInfo"))));
                     Assert.True(stub.Printed("lift frame 82: kept 10 bytes: " + Hex(frm.Get<byte[]>("liftCheckInfo"))));
@@ -134,11 +143,7 @@ namespace FirmwareUpgrade.Tests
             {
                 Ui.Run(work =>
                 {
-                    MainFrm frm = StartOnPort(stub.PortPath);
-                    EditSettings(frm);
-                    frm.Press("button16");
-                    Ui.WaitFor(() => frm.Log().Contains("Download complete."), "the end of the download");
-                    WhenIdle(frm);
+                    MainFrm frm = WriteEditedSettings(stub);
 
                     // Change the screen, then read the device back.
                     frm.Get<ComboBox>("comboBox3").SelectedIndex = 1;

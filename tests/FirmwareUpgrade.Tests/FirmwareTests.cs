@@ -32,7 +32,7 @@ namespace FirmwareUpgrade.Tests
             }
         }
 
-        static void Load(MainFrm frm, string package, Modals modals = null)
+        static void Load(MainFrm frm, string package)
         {
             using (new Modals(Modals.ChooseFile(package)))
             {

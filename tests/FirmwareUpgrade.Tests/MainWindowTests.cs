@@ -1,5 +1,7 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -19,6 +21,23 @@ namespace FirmwareUpgrade.Tests
                 Assert.Equal("1-Calravia", frm.Get<ComboBox>("comboBox3").Items[0]);
                 Assert.Equal("打开串口", frm.Get<Button>("button1").Text);
                 Assert.Contains("Lift protocol list version:V0.1", frm.Log());
+            });
+        }
+
+        [Fact]
+        public void SecondStartShowsTheNoticeAndNoWindow()
+        {
+            Ui.Run(work =>
+            {
+                bool isNew;
+                // Mono keeps named mutexes inside one process: the first start is this one.
+                using (Mutex first = new Mutex(false, "SyviTor", out isNew))
+                using (Modals modals = new Modals())
+                {
+                    typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                    Assert.Contains(modals.Texts, t => t.Contains("The SW is already running"));
+                }
+                Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is MainFrm);
             });
         }
 

@@ -19,7 +19,7 @@ namespace FirmwareUpgrade.Tests
             return frm.Get<FrmProConf>("frmProConf");
         }
 
-        static void AddProtocol(FrmProConf window, string name, Modals modals = null)
+        static void AddProtocol(FrmProConf window, string name)
         {
             window.Get<TextBox>("textBoxName").Text = name;
             window.Get<CheckBox>("checkBoxDoubleOD").Checked = true;
