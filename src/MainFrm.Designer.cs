@@ -499,7 +499,7 @@ namespace FirmwareUpgrade
             // 
             this.doblCheckBox.Checked = true;
             this.doblCheckBox.Name = "doblCheckBox";
-            this.doblCheckBox.Size = new System.Drawing.Size(1000, 26);
+            this.doblCheckBox.Size = new System.Drawing.Size(1080, 26);
             this.doblCheckBox.CheckedChanged += new System.EventHandler(this.DoubOD_CheckedChanged);
             // 
             // roomCLCheckBox
@@ -648,10 +648,13 @@ namespace FirmwareUpgrade
             this.settingsTabPage.ResumeLayout(false);
             this.debugTabPage.ResumeLayout(false);
             this.liftStatusGroupBox.ResumeLayout(false);
+            this.liftStatusGroupBox.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).EndInit();
             this.dodl2FlowLayoutPanel.ResumeLayout(false);
             this.dodlGroupBox.ResumeLayout(false);
+            this.dodlGroupBox.PerformLayout();
             this.rclGroupBox.ResumeLayout(false);
+            this.rclGroupBox.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView2)).EndInit();
             this.vrFlowLayoutPanel.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.vrRoomNumericUpDown)).EndInit();
