@@ -7,7 +7,7 @@ namespace FirmwareUpgrade.Tests
 {
     public class DeviceTests
     {
-        static MainFrm StartOnPort(string port)
+        internal static MainFrm StartOnPort(string port)
         {
             MainFrm frm = Ui.Start();
             frm.Get<ComboBox>("comboBox1").Text = port;

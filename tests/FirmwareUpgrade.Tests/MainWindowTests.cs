@@ -70,10 +70,7 @@ namespace FirmwareUpgrade.Tests
             {
                 Ui.Run(work =>
                 {
-                    MainFrm frm = Ui.Start();
-                    frm.Get<ComboBox>("comboBox1").Text = stub.PortPath;
-
-                    frm.Press("button1");
+                    MainFrm frm = DeviceTests.StartOnPort(stub.PortPath);
                     Assert.Equal("关闭串口", frm.Get<Button>("button1").Text);
                     Assert.False(frm.Get<ComboBox>("comboBox1").Enabled);
                     Assert.True(frm.Get<SerialPortPro>("ComPort").GetSerialPortOpenFlag());
@@ -110,9 +107,7 @@ namespace FirmwareUpgrade.Tests
             {
                 Ui.Run(work =>
                 {
-                    MainFrm frm = Ui.Start();
-                    frm.Get<ComboBox>("comboBox1").Text = stub.PortPath;
-                    frm.Press("button1");
+                    MainFrm frm = DeviceTests.StartOnPort(stub.PortPath);
                     SerialPortPro port = frm.Get<SerialPortPro>("ComPort");
 
                     frm.Close();
