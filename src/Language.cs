@@ -26,7 +26,7 @@ namespace FirmwareUpgrade
             {
                 int pos = line.IndexOf('=');
                 if (pos > 0)
-                    texts[line.Substring(0, pos)] = line.Substring(pos + 1).Replace("\\n", "\n");
+                    texts[line.Substring(0, pos)] = line.Substring(pos + 1);
             }
         }
 

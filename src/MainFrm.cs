@@ -11,6 +11,7 @@ using FluentFTP;
 using System.Data.SQLite;
 using Encryptor;
 using FirmwareUpgrade.ServicePacket;
+using FirmwareUpgrade.usercontrol;
 
 namespace FirmwareUpgrade
 {
@@ -57,12 +58,7 @@ namespace FirmwareUpgrade
             ComPort = new SerialPortPro();
             liftDB = new LiftConfDB();
             comboBox1.Items.AddRange(System.IO.Ports.SerialPort.GetPortNames());
-            for (int f = -8; f <= 95; f++)
-            {
-                if (f != 0)
-                    dobFloorComboBox.Items.Add(f.ToString());
-            }
-            dobFloorComboBox.SelectedIndex = 8;
+            FormPublicFloor.AddFloors(dobFloorComboBox);
             AddLiftStatusCheckArea();
             // Wired once AddLiftStatusCheckArea has made the lift-number boxes that it shows.
             setLiftNumCombox.SelectedIndexChanged += new EventHandler(this.ShowLiftNumInputBox_ValueChanged);

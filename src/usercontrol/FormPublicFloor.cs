@@ -19,15 +19,24 @@ namespace FirmwareUpgrade.usercontrol
             floorComboBox.Location = new Point(110, 8);
             floorComboBox.Size = new Size(70, 20);
             floorComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+            AddFloors(floorComboBox);
+            Controls.Add(floorLabel);
+            Controls.Add(floorComboBox);
+        }
+
+        /// <summary>
+        /// Fills a box with the floors that the floor code holds, -8 .. -1 and 1 .. 95, and
+        /// chooses floor 1; the double-door floor input uses it too.
+        /// </summary>
+        public static void AddFloors(ComboBox box)
+        {
             for (int f = -8; f <= 95; f++)
             {
                 if (f != 0)
-                    floorComboBox.Items.Add(f.ToString());
+                    box.Items.Add(f.ToString());
             }
             // Floor 1
-            floorComboBox.SelectedIndex = 8;
-            Controls.Add(floorLabel);
-            Controls.Add(floorComboBox);
+            box.SelectedIndex = 8;
         }
 
         /// <summary>
