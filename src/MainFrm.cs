@@ -985,6 +985,7 @@ namespace FirmwareUpgrade
         /// </summary>
         private void button9_Click(object sender, EventArgs e)
         {
+            ComPort.CoseCom();
             ComPort.CoseCom115200();
             if (ComPort.GetSerialPortOpenFlag() == false)
             {

@@ -95,8 +95,8 @@ namespace FirmwareUpgrade
         }
 
         /// <summary>
-        /// Closing the port first makes a ReadByte blocked in the receive thread throw. The cleared
-        /// flag then ends the loop. The 200 ms sleep gives it time to exit before Abort.
+        /// Clears the flag and closes the port, then ends the receive thread with Abort after 200 ms:
+        /// under Mono, closing does not wake a ReadByte blocked in that thread.
         /// </summary>
         public void CoseCom()
         {
@@ -652,8 +652,8 @@ namespace FirmwareUpgrade
                 try
                 {
                     revGapTime = SystemTimeMS();
-                    // ReadByte blocks until a byte arrives or the port is closed. The exception
-                    // from closing is swallowed below and the loop then ends on RevThreadFlag.
+                    // ReadByte blocks until a byte arrives. Read errors are swallowed below; a
+                    // blocked read is ended by CoseCom's Abort.
                     da = (byte)Com.ReadByte();
                     if (RevTmp.RevOneFrame(da))
                     {

@@ -119,9 +119,8 @@ namespace FirmwareUpgrade.Tests
             {
                 Ui.Run(work =>
                 {
-                    MainFrm frm = Ui.Start();
+                    MainFrm frm = DeviceTests.StartOnPort(stub.PortPath);
                     Load(frm, MakePackage(work, "fwEncryptor.Bin", 1, 3, 1001));
-                    frm.Get<ComboBox>("comboBox1").Text = stub.PortPath;
 
                     using (Modals modals = new Modals())
                     {
