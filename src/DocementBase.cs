@@ -17,10 +17,11 @@ namespace FirmwareUpgrade
 
         public DialogResult showPrintPreviewDialog()
         {
-            // The dialog is not disposed after ShowDialog returns.
+            // The dialog is disposed once ShowDialog returns.
             PrintPreviewDialog dlg = new PrintPreviewDialog();
             dlg.Document = this;
             DialogResult rst = dlg.ShowDialog();
+            dlg.Dispose();
             return rst;
         }
 

@@ -121,6 +121,9 @@ namespace FirmwareUpgrade
                     switch(mHexFileLine.RecType)
                     {
                         case RECORD_TYPE_EOF:
+                            // A pending run is written out first, as for any other non-data record.
+                            if (lenCountter > 0)
+                                goto default;
                             TextBox2.Text = TextBox2.Text + LineStr + "\r\n";
                             break;
                         case RECORD_TYPE_DATA:
@@ -166,10 +169,10 @@ namespace FirmwareUpgrade
                             }
                             break;
                         default:
-                            // A pending run is written out only when the previous line had another
-                            // type, such as data, and the run holds more than 5 bytes. Either way
-                            // the run is then cleared and the record itself is copied unchanged.
-                            if(RecType != mHexFileLine.RecType && lenCountter > 5)
+                            // A pending run is written out when the previous line had another
+                            // type, such as data, and the run holds any bytes. The run is then
+                            // cleared and the record itself is copied unchanged.
+                            if(RecType != mHexFileLine.RecType && lenCountter > 0)
                             {
                                 countstr = string.Format("{0:X}", lenCountter);
                                 if (countstr.Length == 1)

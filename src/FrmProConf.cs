@@ -504,9 +504,10 @@ namespace FirmwareUpgrade
                 return;
             }
 
-            // On success only the number box is refreshed from the new count; the list is not
-            // reloaded and SomeEvent is not raised.
-            exitCurrForm(false, false);
+            // On success, as after an add, the list is reloaded, SomeEvent is raised and the grid
+            // is refilled.
+            exitCurrForm(true, false);
+            UpdateShowLiftProItemFunction();
         }
 
         private void btnSyncUpload_Click(object sender, EventArgs e)

@@ -101,24 +101,31 @@ namespace FirmwareUpgrade
             bool bRet = true;
 
             conn.Open();
-            initVerInfoToList();
-
-            int size = oldFWVer.Count();
-            for (int i = 0; i < size; i++)
+            try
             {
-                if (oldFWVer[i] == strVer)
+                initVerInfoToList();
+
+                int size = oldFWVer.Count();
+                for (int i = 0; i < size; i++)
                 {
-                    bRet = false;
-                    break;
+                    if (oldFWVer[i] == strVer)
+                    {
+                        bRet = false;
+                        break;
+                    }
                 }
+
+                if (bRet == true)
+                    saveFWVerHandle(strVer, strDesc, strPath);
+
+                // Reloads oldFWVer so that it includes the row just added.
+                initVerInfoToList();
             }
-
-            if (bRet == true)
-                saveFWVerHandle(strVer, strDesc, strPath);
-
-            // Reloads oldFWVer so that it includes the row just added.
-            initVerInfoToList();
-            conn.Close();
+            finally
+            {
+                // Also after a failed insert, so that later Open calls still work.
+                conn.Close();
+            }
 
             return bRet;
         }
@@ -133,60 +140,65 @@ namespace FirmwareUpgrade
             string strValue = "";
 
             conn.Open();
-
-            // Existing rows are deleted first, so the table holds exactly the array's count. The
-            // connection must already be open.
-            delConfDataToTable(strTableName);
-            switch (strTableName)
+            try
             {
-                case "liftBaseConf":
-                    for (int i = 0; i < 20; i++)
-                    {
-                        iValue = LBCList[i];
-                        saveHandle(strTableName, iValue);
-                    }
-                    break;
-                case "liftCheckConf":
-                    for (int i = 0; i < 10; i++)
-                    {
-                        iValue = LCCList[i];
-                        saveHandle(strTableName, iValue);
-                    }
-                    break;
-                case "doubOpenDoor":
-                    for (int i = 0; i < 40; i++)
-                    {
-                        iValue = DODList[i];
-                        saveHandle(strTableName, iValue);
-                    }
-                    break;
-                case "roomCallLift":
-                    for (int i = 0; i < 30; i++)
-                    {
-                        iValue = RCLList[i];
-                        saveHandle(strTableName, iValue);
-                    }
-                    break;
-                case "vrRoomConf":
-                    for (int i = 0; i < 220; i++)
-                    {
-                        iValue = VRCList[i];
-                        saveHandle(strTableName, iValue);
-                    }
-                    break;
-                case "fwUpdate":
-                    for (int i = 0; i < 2; i++)
-                    {
-                        strValue = FWUList[i];
-                        saveFWUHandle(strValue);
-                    }
-                    break;
-                default:
-                    Console.WriteLine("saveConfDataToTable> unkown table!");
-                    break;
+                // Existing rows are deleted first, so the table holds exactly the array's count.
+                // The connection must already be open.
+                delConfDataToTable(strTableName);
+                switch (strTableName)
+                {
+                    case "liftBaseConf":
+                        for (int i = 0; i < 20; i++)
+                        {
+                            iValue = LBCList[i];
+                            saveHandle(strTableName, iValue);
+                        }
+                        break;
+                    case "liftCheckConf":
+                        for (int i = 0; i < 10; i++)
+                        {
+                            iValue = LCCList[i];
+                            saveHandle(strTableName, iValue);
+                        }
+                        break;
+                    case "doubOpenDoor":
+                        for (int i = 0; i < 40; i++)
+                        {
+                            iValue = DODList[i];
+                            saveHandle(strTableName, iValue);
+                        }
+                        break;
+                    case "roomCallLift":
+                        for (int i = 0; i < 30; i++)
+                        {
+                            iValue = RCLList[i];
+                            saveHandle(strTableName, iValue);
+                        }
+                        break;
+                    case "vrRoomConf":
+                        for (int i = 0; i < 220; i++)
+                        {
+                            iValue = VRCList[i];
+                            saveHandle(strTableName, iValue);
+                        }
+                        break;
+                    case "fwUpdate":
+                        for (int i = 0; i < 2; i++)
+                        {
+                            strValue = FWUList[i];
+                            saveFWUHandle(strValue);
+                        }
+                        break;
+                    default:
+                        Console.WriteLine("saveConfDataToTable> unkown table!");
+                        break;
+                }
             }
-
-            conn.Close();
+            finally
+            {
+                // Also after a failed delete or insert, so that later Open calls still work.
+                conn.Close();
+            }
             return bRet;
         }
         //删除表数据

@@ -273,7 +273,7 @@ namespace FirmwareUpgrade
                 }
 
                 // Bytes 0 to 19 are read as up to ten (floor, door) pairs. The floor byte is read
-                // first, and the door byte is read only inside the accepted branch.
+                // first, then the door byte, which a rejected floor skips.
                 while (num_idx < 20)
                 {
                     val = info[num_idx];
@@ -355,6 +355,9 @@ namespace FirmwareUpgrade
                     }
                     else
                     {
+                        // The rejected pair's door byte is skipped too, so the next pair starts
+                        // at its floor byte.
+                        num_idx++;
                         continue;
                     }
                 }

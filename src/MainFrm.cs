@@ -197,6 +197,7 @@ namespace FirmwareUpgrade
         /// </summary>
         private void timer2_Tick(object sender, EventArgs e)
         {
+            lock (ComPort.Rev)
             for (int i = 0; i < ComPort.Rev.Count; i++)
             {
                 UartRev frame = ComPort.Rev[i];
@@ -837,7 +838,7 @@ namespace FirmwareUpgrade
                 {
                     err = "Device feedback timeout, FW address=" + i;
                     _syncContext.Post(RefreshMsg, err);
-                    unlockOperate();
+                    _syncContext.Post(state => unlockOperate(), null);
                     return;
                 }
                 i = i + len;
@@ -863,7 +864,7 @@ namespace FirmwareUpgrade
             {
                 err = "Device feedback timeout, file len=" + FWData.Length + " CRC " + CRC;
                 _syncContext.Post(RefreshMsg, err);
-                unlockOperate();
+                _syncContext.Post(state => unlockOperate(), null);
                 return;
             }
 
@@ -873,7 +874,7 @@ namespace FirmwareUpgrade
             {
                 err = "Device feedback timeout, file len=" + FWData.Length + " CRC " + CRC;
                 _syncContext.Post(RefreshMsg, err);
-                unlockOperate();
+                _syncContext.Post(state => unlockOperate(), null);
                 return;
             }
             // Clears the DTR line that button9_Click set before the flash.
@@ -1519,9 +1520,8 @@ namespace FirmwareUpgrade
                 liftInfo[0] = CONST.RECORD_TYPE_UNKNOW;
             }
 
-            // The flag is set when the box is either enabled or ticked. An enabled but unticked
-            // box therefore still sends 1.
-            if (this.liftStatusCheckBox.Enabled || this.liftStatusCheckBox.Checked)//CheckBox(Lift Station Open)
+            // The flag is set when the box is both enabled and ticked, so an unticked box sends 0.
+            if (this.liftStatusCheckBox.Enabled && this.liftStatusCheckBox.Checked)//CheckBox(Lift Station Open)
             {
                 liftInfo[1] = 0x01;
             }
@@ -1529,7 +1529,7 @@ namespace FirmwareUpgrade
             {
                 liftInfo[1] = 0x00;
             }
-            if (this.doubleODCheckBox.Enabled || this.doubleODCheckBox.Checked)//CheckBox(Open the elevator to open the door)
+            if (this.doubleODCheckBox.Enabled && this.doubleODCheckBox.Checked)//CheckBox(Open the elevator to open the door)
             {
                 liftInfo[2] = 0x01;
             }
@@ -1537,7 +1537,7 @@ namespace FirmwareUpgrade
             {
                 liftInfo[2] = 0x00;
             }
-            if (this.roomCLCheckBox.Enabled || this.roomCLCheckBox.Checked)//CheckBox(Open the room elevator)
+            if (this.roomCLCheckBox.Enabled && this.roomCLCheckBox.Checked)//CheckBox(Open the room elevator)
             {
                 liftInfo[3] = 0x01;
             }
@@ -1545,7 +1545,7 @@ namespace FirmwareUpgrade
             {
                 liftInfo[3] = 0x00;
             }
-            if (this.vRoomNumCheckBox.Enabled || this.vRoomNumCheckBox.Checked)//CheckBox(Opens a virtual room number.)
+            if (this.vRoomNumCheckBox.Enabled && this.vRoomNumCheckBox.Checked)//CheckBox(Opens a virtual room number.)
             {
                 liftInfo[4] = 0x01;
             }
@@ -1553,7 +1553,7 @@ namespace FirmwareUpgrade
             {
                 liftInfo[4] = 0x00;
             }
-            if ((this.thirdPartyDevAddrCheckBox.Enabled || this.thirdPartyDevAddrCheckBox.Checked) &&
+            if ((this.thirdPartyDevAddrCheckBox.Enabled && this.thirdPartyDevAddrCheckBox.Checked) &&
              thirdPartyDevAddrTextBox.Text.Length > 0)//Text(Third party access address)
             {
                 // Non-numeric text throws here. Values above 255 wrap when cast to a byte; for
@@ -1566,7 +1566,7 @@ namespace FirmwareUpgrade
                 liftInfo[5] = 0x00;
             }
 
-            if (this.publicFloorCheckBox.Enabled || this.publicFloorCheckBox.Checked)
+            if (this.publicFloorCheckBox.Enabled && this.publicFloorCheckBox.Checked)
             {
                 liftInfo[6] = this.formPublicFloor1.PublicFloorData;
             }

@@ -27,6 +27,9 @@ namespace FirmwareUpgrade
                     Application.EnableVisualStyles();
                     Application.SetCompatibleTextRenderingDefault(false);
                     Application.Run(new MainFrm());
+                    // Keeps the mutex reachable until the window closes, so a collection can't
+                    // release it while the program runs.
+                    GC.KeepAlive(mutex);
                 }
                 else
                 {

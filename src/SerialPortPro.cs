@@ -65,14 +65,17 @@ namespace FirmwareUpgrade
         }
 
         /// <summary>
-        /// Any earlier port is closed first. On failure it returns false and leaves ComFlag as it
-        /// was.
+        /// Any earlier port is closed and its reader thread ended first. On failure it returns
+        /// false and leaves ComFlag as it was.
         /// </summary>
         public bool OpenCom(string com, int baudrate)   //有需要限制波特率的话，自己可更改一下
         {
             try
             {
                 if (Com!=null) Com.Close();
+                // A reader thread of the earlier port would go on reading the new one.
+                if (RevThread != null) RevThread.Abort();
+                if (RevUpdateThread != null) RevUpdateThread.Abort();
             }
             catch
             {
@@ -119,6 +122,9 @@ namespace FirmwareUpgrade
             try
             {
                 if (Com != null) Com.Close();
+                // A reader thread of the earlier port would go on reading the new one.
+                if (RevThread != null) RevThread.Abort();
+                if (RevUpdateThread != null) RevUpdateThread.Abort();
             }
             catch
             {
@@ -251,8 +257,7 @@ namespace FirmwareUpgrade
             Com.Write(da, 0, da.Length);
             sendedByte = da;
             long t;
-            // SystemTimeMS counts milliseconds since local midnight, so this elapsed-time test
-            // relies on both readings falling on the same day.
+            // SystemTimeMS counts on past midnight, so the elapsed time holds across it.
             t = SystemTimeMS();
             //等一个超时时间
             do
@@ -277,6 +282,8 @@ namespace FirmwareUpgrade
             int i=0;
             Thread.Sleep(100);
             //在接收的命令队列找到相应命令应答
+            // The receive thread adds to Rev meanwhile, so the scan holds its lock.
+            lock (Rev)
             for(i=0; i<Rev.Count; i++)
             {
                 Console.WriteLine("CheckAck>start h1={0}; h2={1}", Rev[i].Header1, Rev[i].Header2);
@@ -632,12 +639,12 @@ namespace FirmwareUpgrade
 
             DateTime currentTime = new DateTime();
             currentTime = System.DateTime.Now;
-            // Milliseconds since local midnight, in the range 0 to 86,399,999. It drops back to 0
-            // at midnight.
+            // Milliseconds of local time: those since midnight plus the day's start.
             x = currentTime.Hour * 60;
             x = (x + currentTime.Minute) * 60;
             x = (x + currentTime.Second) * 1000;
             x += currentTime.Millisecond;
+            x += currentTime.Date.Ticks / TimeSpan.TicksPerMillisecond;
 
             return (x);
 
@@ -652,9 +659,11 @@ namespace FirmwareUpgrade
                 try
                 {
                     revGapTime = SystemTimeMS();
-                    // ReadByte blocks until a byte arrives. Read errors are swallowed below; a
-                    // blocked read is ended by CoseCom's Abort.
-                    da = (byte)Com.ReadByte();
+                    // ReadByte blocks until a byte arrives; a blocked read is ended by CoseCom's
+                    // Abort. A port that is gone (-1, or an IOException below) ends the loop.
+                    int rev = Com.ReadByte();
+                    if (rev < 0) break;
+                    da = (byte)rev;
                     if (RevTmp.RevOneFrame(da))
                     {
                         Console.WriteLine("ReceiveData："+ 
@@ -662,13 +671,13 @@ namespace FirmwareUpgrade
                             RevTmp.Header1.ToString() + "—" +
                             RevTmp.Header2.ToString());
                         // Only these reply handles are queued for CheckAck, and only when they
-                        // begin with 'O' or 'U'. Other complete frames are discarded, though they
-                        // still set RevFlag.
+                        // begin with 'O', 'U' or 'E'. Other complete frames are discarded, though
+                        // they still set RevFlag.
                         if ((RevTmp.Handle >= 0x80 && RevTmp.Handle <= 0x89) ||
                              RevTmp.Handle == 0xc1 ||
                              RevTmp.Handle == 0x50)       //03 80
                         {
-                            if (RevTmp.Header1 == 'O' || RevTmp.Header1 == 'U')
+                            if (RevTmp.Header1 == 'O' || RevTmp.Header1 == 'U' || RevTmp.Header1 == 'E')
                             {
                                 RevLBufData = new UartRev();
                                 RevLBufData.Header1 = RevTmp.Header1;
@@ -684,8 +693,11 @@ namespace FirmwareUpgrade
                                 }
                                 // Keeps the queue near 101 entries by dropping the oldest, so
                                 // stale unanswered replies cannot grow it without bound.
-                                if (Rev.Count > 100) Rev.RemoveAt(0);
-                                Rev.Add(RevLBufData);
+                                lock (Rev)
+                                {
+                                    if (Rev.Count > 100) Rev.RemoveAt(0);
+                                    Rev.Add(RevLBufData);
+                                }
                             }
                         }
                         // Frames with handle 0xf0 and 'U' are debug output. They go into the same
@@ -706,8 +718,11 @@ namespace FirmwareUpgrade
                                 {
                                     RevDebugData.Buf[j] = RevTmp.Buf[j];
                                 }
-                                if (Rev.Count > 100) Rev.RemoveAt(0);
-                                Rev.Add(RevDebugData);
+                                lock (Rev)
+                                {
+                                    if (Rev.Count > 100) Rev.RemoveAt(0);
+                                    Rev.Add(RevDebugData);
+                                }
                             }
                         }
                         // Must follow the copies above, because the reset discards the parser
@@ -719,6 +734,10 @@ namespace FirmwareUpgrade
                     {
 
                     }
+                }
+                catch (System.IO.IOException)
+                {
+                    break;
                 }
                 catch
                 {
@@ -736,7 +755,10 @@ namespace FirmwareUpgrade
                 try
                 {
                     revGapTime = SystemTimeMS();
-                    da = (byte)Com.ReadByte();
+                    // A port that is gone (-1, or an IOException below) ends the loop.
+                    int rev = Com.ReadByte();
+                    if (rev < 0) break;
+                    da = (byte)rev;
 
                     Console.WriteLine("RevUpdateData：" + da.ToString()) ;
 
@@ -761,6 +783,10 @@ namespace FirmwareUpgrade
                         RevBuf.InitiComData();
                         RevFlag = true;
                     }
+                }
+                catch (System.IO.IOException)
+                {
+                    break;
                 }
                 catch
                 {

@@ -146,9 +146,8 @@ namespace FirmwareUpgrade
                         break;
                 }
 
-                // Cnt stops at 256. A frame can complete at Cnt 257 at most, so this is reached
-                // only for the largest BagLen.
-                if (Cnt < 256)
+                // Cnt stops at 258, where a frame of the largest BagLen (255) completes.
+                if (Cnt < 258)
                     Cnt++;
 
                 return false;

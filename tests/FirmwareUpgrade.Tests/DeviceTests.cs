@@ -180,6 +180,14 @@ namespace FirmwareUpgrade.Tests
         }
 
         [Fact]
+        public void ReplyOfTheLargestLengthCompletes()
+        {
+            UartRev frame = new UartRev();
+            byte[] bytes = new byte[] { (byte)'U', (byte)'P', 0x89, 255 }.Concat(new byte[257]).ToArray();
+            Assert.Equal(bytes.Length - 1, Enumerable.Range(0, bytes.Length).First(i => frame.RevOneFrame(bytes[i])));
+        }
+
+        [Fact]
         public void DebugOutputPrintsOnlyTheTickedTypes()
         {
             using (LiftStub stub = new LiftStub())

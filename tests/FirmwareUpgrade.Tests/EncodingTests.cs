@@ -33,6 +33,11 @@ namespace FirmwareUpgrade.Tests
 
                 frm.Call("GetDoubOpenDoorData");
                 Assert.Equal(block, frm.Get<byte[]>("doubOpenDoorInfo"));
+
+                // An unset floor (as floor 0 is saved) takes its door byte with it.
+                new byte[] { U, 1, 7, 0 }.CopyTo(block, 0);
+                frm.Call("SetDoubOpenDoorData", block);
+                Assert.Equal(new[] { "3", "-6", "-8", "1", "20" }, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value));
             });
         }
 
@@ -64,14 +69,18 @@ namespace FirmwareUpgrade.Tests
             Ui.Run(work =>
             {
                 MainFrm frm = Ui.Start();
-                // No protocol chosen yet: every option is enabled, the public floor one too.
+                // No protocol chosen yet: every option is enabled, the public floor one too; it
+                // counts only while ticked.
                 ComboBox publicFloor = Ui.AllControls(frm.Get<Control>("formPublicFloor1")).OfType<ComboBox>().Single();
+                publicFloor.Text = "-8";
+                frm.Call("GetLiftControlData");
+                Assert.Equal(0, frm.Get<byte[]>("liftInfo")[6]);
+                frm.Get<CheckBox>("publicFloorCheckBox").Checked = true;
+                frm.Call("GetLiftControlData");
+                Assert.Equal(102, frm.Get<byte[]>("liftInfo")[6]);
                 publicFloor.Text = "-5";
                 frm.Call("GetLiftControlData");
                 Assert.Equal(0, frm.Get<byte[]>("liftInfo")[6]);
-                publicFloor.Text = "-8";
-                frm.Call("GetLiftControlData");
-                Assert.Equal(102, frm.Get<byte[]>("liftInfo")[6]);
 
                 // Without basement the duration is not set.
                 frm.Get<ComboBox>("comboBox4").SelectedIndex = 0;

@@ -144,6 +144,19 @@ namespace FirmwareUpgrade.Tests
         }
 
         [Fact]
+        public void HexListingMergesDataRunsAndWritesShortAndLastOnes()
+        {
+            Ui.Run(work =>
+            {
+                File.WriteAllLines("fw.hex", new[] { ":0400000001020304F2", ":020000040800F2", ":02000000AABB99", ":02000200CCDD53", ":00000001FF" });
+                RichTextBox raw = new RichTextBox(), merged = new RichTextBox();
+                new FileClass().ReadHexFile("fw.hex", raw, merged);
+                Assert.Equal(5, raw.Lines.Count(l => l != ""));
+                Assert.Equal(new[] { ":0400000001020304", ":020000040800F2", ":04000000AABBCCDD", ":00000001FF" }, merged.Lines.Where(l => l != ""));
+            });
+        }
+
+        [Fact]
         public void FlashWithoutPackageShowsTheImportNotice()
         {
             using (LiftStub stub = new LiftStub())

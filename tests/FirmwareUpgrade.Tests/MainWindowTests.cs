@@ -84,6 +84,19 @@ namespace FirmwareUpgrade.Tests
         }
 
         [Fact]
+        public void ReceiveThreadEndsWhenTheDeviceIsGone()
+        {
+            Ui.Run(work =>
+            {
+                MainFrm frm;
+                using (LiftStub stub = new LiftStub())
+                    frm = DeviceTests.StartOnPort(stub.PortPath);
+                System.Threading.Thread reader = frm.Get<SerialPortPro>("ComPort").Get<System.Threading.Thread>("RevThread");
+                Ui.WaitFor(() => !reader.IsAlive, "the end of the receive thread", 3000);
+            });
+        }
+
+        [Fact]
         public void PortThatDoesNotExistShowsTheOpenFailNotice()
         {
             Ui.Run(work =>

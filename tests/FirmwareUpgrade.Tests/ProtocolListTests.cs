@@ -60,6 +60,7 @@ namespace FirmwareUpgrade.Tests
                 window.Press("btnDelPro");
                 Assert.Equal(9, XmlReadWriteUtils.getCurrProCount());
                 Assert.Equal(9, grid.RowCount - 1);
+                Assert.Equal(9, protocols.Items.Count);
 
                 window.Press("buttonF");
                 Assert.False(window.Visible);

@@ -160,6 +160,11 @@ namespace FirmwareUpgrade.Tests
                 // The failed read left the connection closed: the next save opens it.
                 Assert.True(db.saveConfDataToTable("liftCheckConf"));
                 Assert.Equal(10, Rows("db/liftConf.db", "liftCheckConf").Count);
+
+                // So does a failed save.
+                Execute("db/liftConf.db", "DROP TABLE roomCallLift");
+                Assert.Throws<SQLiteException>(() => db.saveConfDataToTable("roomCallLift"));
+                Assert.True(db.readConfDataToTable("liftCheckConf"));
             });
         }
 
@@ -176,6 +181,11 @@ namespace FirmwareUpgrade.Tests
                 Assert.Equal(new[] { "V1.2", "V1.3" }, db.oldFWVer);
                 Assert.True(db.readVerInfoToTable("V1.2"));
                 Assert.Equal(new[] { "V1.2", "NULL", "/tmp/a.Bin" }, db.oldFWInfo);
+
+                // A failed insert leaves the connection closed.
+                Execute("db/liftConf.db", "DROP TABLE fwVerInfo");
+                Assert.Throws<SQLiteException>(() => db.saveFWVerToTable("V1.4", "NULL", "/tmp/d.Bin"));
+                Assert.True(db.saveConfDataToTable("liftCheckConf"));
             });
         }
     }
