@@ -16,7 +16,7 @@ namespace FirmwareUpgrade
         /// </summary>
         public byte Header1=0xff;             // 帧头第一个字节
         public byte Header2=0xff;             // 帧头第二个字节
-        public byte Hander;                 // 命令命令
+        public byte Handle;                 // 命令命令
         public byte BagLen;                 //包的长度
         public byte[] Buf;                  // 数据缓冲区
         public byte CRC_H;                  // CRC校验字高位
@@ -43,7 +43,7 @@ namespace FirmwareUpgrade
             Buf = new byte[1024];
         }
 
-        public uint GetComDataLenght()
+        public uint GetComDataLength()
         {
             // Returns BagLen plus 5.
             return (uint)(BagLen + 5);
@@ -75,7 +75,7 @@ namespace FirmwareUpgrade
                         BagLen = Da;
                         break;
                     case 1:
-                        Hander = Da;
+                        Handle = Da;
                         break;
                     default:
                         // Payload goes to Buf[0 .. BagLen-2]. BagLen is a byte, so the index stays

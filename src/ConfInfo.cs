@@ -11,7 +11,7 @@ namespace FirmwareUpgrade
         string strProtocolName;//ProtocolName
         string strProtocolDesc;//ProtocolDesc
 
-        int iLliftAddress;
+        int iLiftAddress;
         int iDoubleDoor;
         int iDifferApt;
         int iVirtualApt;
@@ -56,19 +56,19 @@ namespace FirmwareUpgrade
         {
             strProtocolDesc = value;
         }
-        public int getLliftAddressFunction()
+        public int getLiftAddressFunction()
         {
-            return iLliftAddress;
+            return iLiftAddress;
         }
         /// <summary>
         /// Every flag setter collapses its input to 0 or 1, so any non-zero value reads back as 1.
         /// </summary>
-        public void setLliftAddressFunction(int value)
+        public void setLiftAddressFunction(int value)
         {
             if (value == 0x00)
-                iLliftAddress = 0;
+                iLiftAddress = 0;
             else
-                iLliftAddress = 1;
+                iLiftAddress = 1;
         }
         public int getDoubleDoorFunction()
         {

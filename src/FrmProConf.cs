@@ -3,7 +3,7 @@
  * after a password prompt, copies the configuration and hands the copy off for upload. Protocol
  * records live in the shared MainFrm.protocolList and on disk through XmlReadWriteUtils.
  * exitCurrForm re-reads the file into that list, refreshes the next protocol number and raises
- * SomeEvent, and UpdateShowLiftProItemFunction then refills the grid from the list. Save, cancel
+ * ProtocolListChanged, and UpdateShowLiftProItemFunction then refills the grid from the list. Save, cancel
  * and recovery all go through exitCurrForm, so the number box shows the stored count plus one.
  * Every action logs a timestamped line through PrintLogMsg, and the upload hand-off is the static
  * SolmeviaEvent carrying the copy's path.
@@ -29,7 +29,7 @@ namespace FirmwareUpgrade
         /// it after MainFrm.protocolList has been reloaded from the XML file, so listeners can
         /// refresh their own views.
         /// </summary>
-        public static event EventHandler SomeEvent;
+        public static event EventHandler ProtocolListChanged;
 
         /// <summary>
         /// Carries the path of the timestamped configuration copy made in btnSyncUpload_Click,
@@ -80,13 +80,13 @@ namespace FirmwareUpgrade
             GetLabelNo().Text = Program.fuLanguage.look("LCS.pNum"); //"协议编号：";
             GetLabelName().Text = Program.fuLanguage.look("LCS.pName"); //"协议名称：";
             GetLabelDesc().Text = Program.fuLanguage.look("LCS.pDesc"); //"协议描述：";
-            Getlabel1Button().Text = Program.fuLanguage.look("LCS.pDTLAP"); //"← 删除最后添加的协议";
+            GetLabel1().Text = Program.fuLanguage.look("LCS.pDTLAP"); //"← 删除最后添加的协议";
 
             GetbtnDelProButton().Text = Program.fuLanguage.look("LCS.comVRBtn"); //"删行";
-            GetgroupBox2Button().Text = Program.fuLanguage.look("LCS.ProList"); //"协议列表";
-            GetColumnNoButton().HeaderText = Program.fuLanguage.look("LCS.pNum"); //"协议编号";
-            GetColumnNameButton().HeaderText = Program.fuLanguage.look("LCS.pName"); //"协议名称";
-            GetColumnDescButton().HeaderText = Program.fuLanguage.look("LCS.pDesc"); //"协议描述";
+            GetGroupBox2().Text = Program.fuLanguage.look("LCS.ProList"); //"协议列表";
+            GetColumnNo().HeaderText = Program.fuLanguage.look("LCS.pNum"); //"协议编号";
+            GetColumnName().HeaderText = Program.fuLanguage.look("LCS.pName"); //"协议名称";
+            GetColumnDesc().HeaderText = Program.fuLanguage.look("LCS.pDesc"); //"协议描述";
 
         }
 
@@ -115,9 +115,9 @@ namespace FirmwareUpgrade
         }
 
         /// <summary>
-        /// get label1Button
+        /// get label1
         /// </summary>
-        public Label Getlabel1Button()
+        public Label GetLabel1()
         {
             return this.label1;
         }
@@ -131,33 +131,33 @@ namespace FirmwareUpgrade
         }
 
         /// <summary>
-        /// get groupBox2Button
+        /// get groupBox2
         /// </summary>
-        public GroupBox GetgroupBox2Button()
+        public GroupBox GetGroupBox2()
         {
             return this.groupBox2;
         }
 
         /// <summary>
-        /// get ColumnNoButton
+        /// get ColumnNo
         /// </summary>
-        public DataGridViewTextBoxColumn GetColumnNoButton()
+        public DataGridViewTextBoxColumn GetColumnNo()
         {
             return this.ColumnNo;
         }
 
         /// <summary>
-        /// get ColumnNameButton
+        /// get ColumnName
         /// </summary>
-        public DataGridViewTextBoxColumn GetColumnNameButton()
+        public DataGridViewTextBoxColumn GetColumnName()
         {
             return this.ColumnName;
         }
 
         /// <summary>
-        /// get ColumnDescButton
+        /// get ColumnDesc
         /// </summary>
-        public DataGridViewTextBoxColumn GetColumnDescButton()
+        public DataGridViewTextBoxColumn GetColumnDesc()
         {
             return this.ColumnDesc;
         }
@@ -297,24 +297,24 @@ namespace FirmwareUpgrade
         /// <summary>
         /// Appends a timestamped line to a log box; the main window's log uses it too.
         /// </summary>
-        public static void AppendLogLine(RichTextBox richTextBox3, String text)
+        public static void AppendLogLine(RichTextBox logBox, String text)
         {
             // Prefixes the time with a four-digit fraction of a second, e.g. "14:05:09 1234
             // text".
             String txt = String.Format("{0}  {1}", DateTime.Now.ToString("HH:mm:ss ffff"), text);
             // A newline goes before every entry but the first, so the box never starts with a
             // blank line.
-            if (richTextBox3.TextLength == 0)
+            if (logBox.TextLength == 0)
             {
-                richTextBox3.AppendText(txt);
+                logBox.AppendText(txt);
             }
             else
             {
-                richTextBox3.AppendText("\n" + txt);
+                logBox.AppendText("\n" + txt);
             }
             // Moving the caret to the end and scrolling to it keeps the newest entry in view.
-            richTextBox3.Select(richTextBox3.TextLength, 0);
-            richTextBox3.ScrollToCaret();
+            logBox.Select(logBox.TextLength, 0);
+            logBox.ScrollToCaret();
         }
 
         private void buttonT_Click(object sender, EventArgs e)
@@ -338,9 +338,9 @@ namespace FirmwareUpgrade
                 // Each enabled option is stored as 1 and each cleared one as 0 in the ConfInfo
                 // record.
                 if (checkBoxLiftStatus.Checked)
-                    lpInfo.setLliftAddressFunction(1);
+                    lpInfo.setLiftAddressFunction(1);
                 else
-                    lpInfo.setLliftAddressFunction(0);
+                    lpInfo.setLiftAddressFunction(0);
 
                 if (checkBoxDoubleOD.Checked)
                     lpInfo.setDoubleDoorFunction(1);
@@ -379,7 +379,7 @@ namespace FirmwareUpgrade
                 GetCheckBoxThirdPartyDevAddr().Checked = false;
 
                 // Keeps the window open but re-reads the count so the number box advances. It also
-                // clears the grid, reloads MainFrm.protocolList and raises SomeEvent. The grid
+                // clears the grid, reloads MainFrm.protocolList and raises ProtocolListChanged. The grid
                 // must be cleared first because UpdateShowLiftProItemFunction only appends rows.
                 exitCurrForm(true, false);
                 UpdateShowLiftProItemFunction();
@@ -388,26 +388,26 @@ namespace FirmwareUpgrade
 
         private void buttonF_Click(object sender, EventArgs e)
         {
-            // Cancel reloads the list and raises SomeEvent like a save, then hides rather than
+            // Cancel reloads the list and raises ProtocolListChanged like a save, then hides rather than
             // closes the form, so the same instance can be shown again.
             exitCurrForm(true, true);
         }
 
-        private void exitCurrForm(bool iType, bool isExit)
+        private void exitCurrForm(bool reloadList, bool isExit)
         {
             int currPNum = XmlReadWriteUtils.getCurrProCount();
             currPNum++;
             Console.WriteLine("新增协议编号：" + currPNum.ToString());
             this.textBoxNo.Text = currPNum.ToString();
 
-            if (iType)
+            if (reloadList)
             {
                 // The grid is emptied here and refilled only by UpdateShowLiftProItemFunction.
                 this.dataGridView1.Rows.Clear();
                 //读取协议文件到内存中
                 MainFrm.protocolList.Clear();
                 XmlReadWriteUtils.ReadXmlFile(MainFrm.protocolList);
-                SomeEvent?.Invoke(this, EventArgs.Empty);
+                ProtocolListChanged?.Invoke(this, EventArgs.Empty);
             }
 
             if (isExit)
@@ -504,7 +504,7 @@ namespace FirmwareUpgrade
                 return;
             }
 
-            // On success, as after an add, the list is reloaded, SomeEvent is raised and the grid
+            // On success, as after an add, the list is reloaded, ProtocolListChanged is raised and the grid
             // is refilled.
             exitCurrForm(true, false);
             UpdateShowLiftProItemFunction();
@@ -598,7 +598,7 @@ namespace FirmwareUpgrade
             }
 
             // Runs whether or not the rewrite succeeded: it reloads MainFrm.protocolList from the
-            // file, clears the grid, raises SomeEvent and hides the form.
+            // file, clears the grid, raises ProtocolListChanged and hides the form.
             exitCurrForm(true, true);
         }
     }

@@ -69,7 +69,7 @@ namespace FirmwareUpgrade
             protocolList.Clear();
             XmlReadWriteUtils.ReadXmlFile(protocolList);
             UpdateProtocolComboBox();
-            FrmProConf.SomeEvent += FrmProConf_SomeEvent;
+            FrmProConf.ProtocolListChanged += FrmProConf_ProtocolListChanged;
             FrmProConf.SolmeviaEvent += FrmProConf_SolmeviaEvent;
 
             SetLanguageText();
@@ -112,8 +112,8 @@ namespace FirmwareUpgrade
             }
             else
             {
-                ComPort.CoseCom();
-                ComPort.CoseCom115200();
+                ComPort.CloseCom();
+                ComPort.CloseCom115200();
                 button1.Text = Program.fuLanguage.look("LCS.button1_open");
                 comboBox1.Enabled = true;
                 PrintMsg("Serial port " + comboBox1.Text + " is closed.", 0);
@@ -255,7 +255,7 @@ namespace FirmwareUpgrade
             if (comboBox3.SelectedIndex < 0)
                 return;
             ConfInfo info = protocolList[comboBox3.SelectedIndex];
-            EnableOption(liftStatusCheckBox, info.getLliftAddressFunction());
+            EnableOption(liftStatusCheckBox, info.getLiftAddressFunction());
             EnableOption(doubleODCheckBox, info.getDoubleDoorFunction());
             EnableOption(roomCLCheckBox, info.getDifferAptFunction());
             EnableOption(vRoomNumCheckBox, info.getVirtualAptFunction());
@@ -270,7 +270,7 @@ namespace FirmwareUpgrade
                 box.Checked = false;
         }
 
-        private void FrmProConf_SomeEvent(object sender, EventArgs e)
+        private void FrmProConf_ProtocolListChanged(object sender, EventArgs e)
         {
             UpdateProtocolComboBox();
         }
@@ -439,7 +439,7 @@ namespace FirmwareUpgrade
                     // The version byte packs major and minor into one nibble each. For example,
                     // 0x23 gives a high nibble of 2 and a low nibble of 3, shown as "V2.3". Each
                     // part is therefore limited to 0..15.
-                    int higherVer = getHeight4(devSt[0]);
+                    int higherVer = getHigh4(devSt[0]);
                     int lowerVer = getLow4(devSt[0]);
                     string devStStr = "V" + higherVer + "." + lowerVer;
                     textBox3.Text = devStStr;
@@ -771,10 +771,10 @@ namespace FirmwareUpgrade
         {
             if (ComPort != null)
             {
-                ComPort.CoseCom();
-                ComPort.CoseCom115200();
+                ComPort.CloseCom();
+                ComPort.CloseCom115200();
             }
-            FrmProConf.SomeEvent -= FrmProConf_SomeEvent;
+            FrmProConf.ProtocolListChanged -= FrmProConf_ProtocolListChanged;
             FrmProConf.SolmeviaEvent -= FrmProConf_SolmeviaEvent;
         }
 
@@ -986,8 +986,8 @@ namespace FirmwareUpgrade
         /// </summary>
         private void button9_Click(object sender, EventArgs e)
         {
-            ComPort.CoseCom();
-            ComPort.CoseCom115200();
+            ComPort.CloseCom();
+            ComPort.CloseCom115200();
             if (ComPort.GetSerialPortOpenFlag() == false)
             {
                 string port = comboBox1.Text;
@@ -1416,7 +1416,7 @@ namespace FirmwareUpgrade
             }
         }
 
-        public static int getHeight4(byte data)
+        public static int getHigh4(byte data)
         {
             int height4 = (data & 0xf0) >> 4;  //获取高四位
 

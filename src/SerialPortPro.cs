@@ -101,7 +101,7 @@ namespace FirmwareUpgrade
         /// Clears the flag and closes the port, then ends the receive thread with Abort after 200 ms:
         /// under Mono, closing does not wake a ReadByte blocked in that thread.
         /// </summary>
-        public void CoseCom()
+        public void CloseCom()
         {
             try
             { 
@@ -113,7 +113,7 @@ namespace FirmwareUpgrade
             }
             catch (Exception ex)
             {
-                Console.WriteLine("CoseCom throws exception:" + ex.Message);
+                Console.WriteLine("CloseCom throws exception:" + ex.Message);
             }
         }
 
@@ -146,7 +146,7 @@ namespace FirmwareUpgrade
             }
         }
 
-        public void CoseCom115200()
+        public void CloseCom115200()
         {
             try
             {
@@ -158,7 +158,7 @@ namespace FirmwareUpgrade
             }
             catch (Exception ex)
             {
-                Console.WriteLine("CoseCom115200 throws exception:" + ex.Message);
+                Console.WriteLine("CloseCom115200 throws exception:" + ex.Message);
             }
         }
         //CRC校验
@@ -246,12 +246,12 @@ namespace FirmwareUpgrade
             TxStr = "";
             for (i = 0; i < da.Length; i++)
             {
-                TxStr += (legCH(da[i]) + " ");
+                TxStr += (ByteToHex(da[i]) + " ");
             }
             string strTxStr = "";
             for (int j = 0; j < da.Length; j++)
             {
-                strTxStr += " " + legCH(da[j]);
+                strTxStr += " " + ByteToHex(da[j]);
             }
             Console.WriteLine("发送：" + strTxStr);
             Com.Write(da, 0, da.Length);
@@ -393,7 +393,7 @@ namespace FirmwareUpgrade
                     RevFlag = false;
                     // Frames with any other command are dropped and waiting continues. Only an ack
                     // with command 0x80 ends the wait early.
-                    if (RevDa.Hander == 0x80)
+                    if (RevDa.Handle == 0x80)
                     {
                         return (true);
                     }
@@ -442,7 +442,7 @@ namespace FirmwareUpgrade
                 if (RevFlag == true)
                 {
                     RevFlag = false;
-                    if (RevDa.Hander == 0x80)
+                    if (RevDa.Handle == 0x80)
                     {
                         return (true);
                     }
@@ -484,7 +484,7 @@ namespace FirmwareUpgrade
                 if (RevFlag == true)
                 {
                     RevFlag = false;
-                    if (RevDa.Hander == 0x12)
+                    if (RevDa.Handle == 0x12)
                     {
                         return (true);
                     }
@@ -606,7 +606,7 @@ namespace FirmwareUpgrade
                 if (RevFlag == true)
                 {
                     RevFlag = false;
-                    if (RevDa.Hander == 0x80)
+                    if (RevDa.Handle == 0x80)
                     {
                         return (true);
                     }
@@ -618,7 +618,7 @@ namespace FirmwareUpgrade
 
         public void SendComData(ComData Cmd)
         {
-            uint len = Cmd.GetComDataLenght();
+            uint len = Cmd.GetComDataLength();
             byte[] Da = new byte[len];
         }
 
@@ -626,7 +626,7 @@ namespace FirmwareUpgrade
         /// <summary>
         /// Formats a byte as two uppercase hex digits, for example 0x0A becomes "0A".
         /// </summary>
-        public string legCH(byte ch)
+        public string ByteToHex(byte ch)
         {
             string wkStr = string.Format("{0:X}", ch);
             if (wkStr.Length == 1) wkStr = "0" + wkStr;
@@ -659,7 +659,7 @@ namespace FirmwareUpgrade
                 try
                 {
                     revGapTime = SystemTimeMS();
-                    // ReadByte blocks until a byte arrives; a blocked read is ended by CoseCom's
+                    // ReadByte blocks until a byte arrives; a blocked read is ended by CloseCom's
                     // Abort. A port that is gone (-1, or an IOException below) ends the loop.
                     int rev = Com.ReadByte();
                     if (rev < 0) break;
@@ -771,14 +771,14 @@ namespace FirmwareUpgrade
                     if (RevBuf.RevOneFrame(da))
                     {
                         // RevDa points to the same object as RevBuf. The reset below replaces Buf
-                        // but leaves Hander, so the waiting senders still see this frame's
+                        // but leaves Handle, so the waiting senders still see this frame's
                         // command.
                         RevDa = RevBuf;
                         // Every frame except an ack is acknowledged at once, so the device is
                         // never acked for its own ack.
-                        if (RevDa.Hander != 0x80)
+                        if (RevDa.Handle != 0x80)
                         {
-                            SendAck(RevDa.Hander);
+                            SendAck(RevDa.Handle);
                         }
                         RevBuf.InitiComData();
                         RevFlag = true;

@@ -32,7 +32,7 @@ namespace FirmwareUpgrade
         }
 
         //全帧数据  
-        public uint GetDataLenght()
+        public uint GetDataLength()
         {
             // Header1, Header2, Handle and BagLen (4 bytes) plus CRC_H and CRC_L (2 bytes) around
             // BagLen payload bytes, e.g. BagLen 10 gives 16.
@@ -157,7 +157,7 @@ namespace FirmwareUpgrade
         }
 
         //十六进制字符串转换
-        private string legCH(byte ch)
+        private string ByteToHex(byte ch)
         {
             // Hex without padding; a single digit gets a leading zero so that every byte prints as
             // two characters.
@@ -195,7 +195,7 @@ namespace FirmwareUpgrade
 
         public byte[] getUartFrame()
         {
-            // Same layout as GetDataLenght: 4 header bytes, BagLen payload bytes, then CRC high
+            // Same layout as GetDataLength: 4 header bytes, BagLen payload bytes, then CRC high
             // and low.
             var data = new byte[BagLen + 6];
             data[0] = Header1;
@@ -223,9 +223,9 @@ namespace FirmwareUpgrade
                 byte dat = (byte)data[start++];
                 for (var i = 8; i > 0; i--)
                 {
-                    bool kfc = (crc & 0x8000) != 0;
-                    bool gfc = (dat & 0x80) != 0;
-                    if (kfc != gfc)
+                    bool crcTopBit = (crc & 0x8000) != 0;
+                    bool dataTopBit = (dat & 0x80) != 0;
+                    if (crcTopBit != dataTopBit)
                         crc = (ushort)((crc << 1) ^ poly);
                     else
                         crc <<= 1;
@@ -237,16 +237,16 @@ namespace FirmwareUpgrade
         public string RevBufToString()
         {
             string s = "";
-            s = legCH(Header1);
-            s = s + " " + legCH(Header2);
-            s = s + " " + legCH(Handle);
-            s = s + " " + legCH(BagLen);
+            s = ByteToHex(Header1);
+            s = s + " " + ByteToHex(Header2);
+            s = s + " " + ByteToHex(Handle);
+            s = s + " " + ByteToHex(BagLen);
             for (int i = 0; i < BagLen; i++)
             {
-                s = s + " " + legCH(Buf[i]);
+                s = s + " " + ByteToHex(Buf[i]);
             }
-            s = s + " " + legCH(CRC_H);
-            s = s + " " + legCH(CRC_L);
+            s = s + " " + ByteToHex(CRC_H);
+            s = s + " " + ByteToHex(CRC_L);
             return s;
         }
     }

@@ -48,7 +48,7 @@ namespace FirmwareUpgrade
 
             // 创建liftAddress元素，并设置其文本内容
             XmlElement liftAddressElement = xmlDoc.CreateElement("liftAddress");
-            liftAddressElement.InnerText = stConfInfo.getLliftAddressFunction().ToString();
+            liftAddressElement.InnerText = stConfInfo.getLiftAddressFunction().ToString();
             protocolElement.AppendChild(liftAddressElement);
 
             // 创建doubleDoor元素，并设置其文本内容
@@ -125,7 +125,7 @@ namespace FirmwareUpgrade
                 stConfInfo1.setProtocolNumFunction(1);
                 stConfInfo1.setProtocolNameFunction("Calravia");
                 stConfInfo1.setProtocolDescFunction("Calravia and Calberix");
-                stConfInfo1.setLliftAddressFunction(0);
+                stConfInfo1.setLiftAddressFunction(0);
                 stConfInfo1.setDoubleDoorFunction(0);
                 stConfInfo1.setDifferAptFunction(1);
                 stConfInfo1.setVirtualAptFunction(1);
@@ -136,7 +136,7 @@ namespace FirmwareUpgrade
                 stConfInfo2.setProtocolNumFunction(2);
                 stConfInfo2.setProtocolNameFunction("Hitachi");
                 stConfInfo2.setProtocolDescFunction("Hitachi 日立");
-                stConfInfo2.setLliftAddressFunction(1);
+                stConfInfo2.setLiftAddressFunction(1);
                 stConfInfo2.setDoubleDoorFunction(0);
                 stConfInfo2.setDifferAptFunction(1);
                 stConfInfo2.setVirtualAptFunction(1);
@@ -147,7 +147,7 @@ namespace FirmwareUpgrade
                 stConfInfo3.setProtocolNumFunction(3);
                 stConfInfo3.setProtocolNameFunction("Mitsubishi");
                 stConfInfo3.setProtocolDescFunction("Mitsubishi 三菱");
-                stConfInfo3.setLliftAddressFunction(0);
+                stConfInfo3.setLiftAddressFunction(0);
                 stConfInfo3.setDoubleDoorFunction(1);
                 stConfInfo3.setDifferAptFunction(1);
                 stConfInfo3.setVirtualAptFunction(0);
@@ -158,7 +158,7 @@ namespace FirmwareUpgrade
                 stConfInfo4.setProtocolNumFunction(4);
                 stConfInfo4.setProtocolNameFunction("FUJITEC");
                 stConfInfo4.setProtocolDescFunction("FUJITEC 富士");
-                stConfInfo4.setLliftAddressFunction(0);
+                stConfInfo4.setLiftAddressFunction(0);
                 stConfInfo4.setDoubleDoorFunction(1);
                 stConfInfo4.setDifferAptFunction(1);
                 stConfInfo4.setVirtualAptFunction(0);
@@ -169,7 +169,7 @@ namespace FirmwareUpgrade
                 stConfInfo5.setProtocolNumFunction(5);
                 stConfInfo5.setProtocolNameFunction("TJ-SiteA");
                 stConfInfo5.setProtocolDescFunction("TJ-SiteA 天津A项目");
-                stConfInfo5.setLliftAddressFunction(0);
+                stConfInfo5.setLiftAddressFunction(0);
                 stConfInfo5.setDoubleDoorFunction(0);
                 stConfInfo5.setDifferAptFunction(1);
                 stConfInfo5.setVirtualAptFunction(0);
@@ -180,7 +180,7 @@ namespace FirmwareUpgrade
                 stConfInfo6.setProtocolNumFunction(6);
                 stConfInfo6.setProtocolNameFunction("WH-SiteB");
                 stConfInfo6.setProtocolDescFunction("WH-SiteB 武汉B项目");
-                stConfInfo6.setLliftAddressFunction(0);
+                stConfInfo6.setLiftAddressFunction(0);
                 stConfInfo6.setDoubleDoorFunction(1);
                 stConfInfo6.setDifferAptFunction(1);
                 stConfInfo6.setVirtualAptFunction(0);
@@ -191,7 +191,7 @@ namespace FirmwareUpgrade
                 stConfInfo7.setProtocolNumFunction(7);
                 stConfInfo7.setProtocolNameFunction("MN-Monarch");
                 stConfInfo7.setProtocolDescFunction("MN-Monarch 蒙古国");
-                stConfInfo7.setLliftAddressFunction(0);
+                stConfInfo7.setLiftAddressFunction(0);
                 stConfInfo7.setDoubleDoorFunction(1);
                 stConfInfo7.setDifferAptFunction(1);
                 stConfInfo7.setVirtualAptFunction(0);
@@ -202,7 +202,7 @@ namespace FirmwareUpgrade
                 stConfInfo8.setProtocolNumFunction(8);
                 stConfInfo8.setProtocolNameFunction("BJ-SiteC");
                 stConfInfo8.setProtocolDescFunction("BJ-SiteC 北京C项目");
-                stConfInfo8.setLliftAddressFunction(0);
+                stConfInfo8.setLiftAddressFunction(0);
                 stConfInfo8.setDoubleDoorFunction(1);
                 stConfInfo8.setDifferAptFunction(1);
                 stConfInfo8.setVirtualAptFunction(0);
@@ -213,7 +213,7 @@ namespace FirmwareUpgrade
                 stConfInfo9.setProtocolNumFunction(9);
                 stConfInfo9.setProtocolNameFunction("GiantKONE");
                 stConfInfo9.setProtocolDescFunction("GiantKONE 巨人通力");
-                stConfInfo9.setLliftAddressFunction(0);
+                stConfInfo9.setLiftAddressFunction(0);
                 stConfInfo9.setDoubleDoorFunction(1);
                 stConfInfo9.setDifferAptFunction(1);
                 stConfInfo9.setVirtualAptFunction(0);
@@ -264,7 +264,7 @@ namespace FirmwareUpgrade
                     stConfInfo.setProtocolDescFunction(proDesc);
 
                     string liftAddress = protocol.SelectSingleNode("liftAddress").InnerText;
-                    stConfInfo.setLliftAddressFunction(int.Parse(liftAddress));
+                    stConfInfo.setLiftAddressFunction(int.Parse(liftAddress));
                     string doubleDoor = protocol.SelectSingleNode("doubleDoor").InnerText;
                     stConfInfo.setDoubleDoorFunction(int.Parse(doubleDoor));
                     string differAptCallDifferApt = protocol.SelectSingleNode("differAptCallDifferApt").InnerText;
@@ -428,7 +428,7 @@ namespace FirmwareUpgrade
                 newProtocol.AppendChild(proDesc);
 
                 XmlNode liftAddress = xmlDoc.CreateElement("liftAddress");
-                liftAddress.InnerText = protocolInfo.getLliftAddressFunction().ToString();
+                liftAddress.InnerText = protocolInfo.getLiftAddressFunction().ToString();
                 newProtocol.AppendChild(liftAddress);
 
                 XmlNode doubleDoor = xmlDoc.CreateElement("doubleDoor");
