@@ -68,7 +68,7 @@ namespace FirmwareUpgrade
             cmd.Connection = conn;
             cmd.CommandText = sql;
             cmd.Parameters.Clear();
-            int aa = cmd.ExecuteNonQuery();
+            cmd.ExecuteNonQuery();
         }
         void saveFWUHandle(string strValue)
         {
@@ -77,7 +77,7 @@ namespace FirmwareUpgrade
             cmd.CommandText = sql;
             cmd.Parameters.Clear();
             cmd.Parameters.AddWithValue("@value", strValue);
-            int aa = cmd.ExecuteNonQuery();
+            cmd.ExecuteNonQuery();
         }
 
         void saveFWVerHandle(string strVer, string strDesc, string strPath)
@@ -89,7 +89,7 @@ namespace FirmwareUpgrade
             cmd.Parameters.AddWithValue("@ver", strVer);
             cmd.Parameters.AddWithValue("@desc", strDesc);
             cmd.Parameters.AddWithValue("@path", strPath);
-            int aa = cmd.ExecuteNonQuery();
+            cmd.ExecuteNonQuery();
         }
 
         /// <summary>
@@ -209,7 +209,7 @@ namespace FirmwareUpgrade
             cmd.Connection = conn;
             cmd.CommandText = sql;
             cmd.Parameters.Clear();
-            int aa = cmd.ExecuteNonQuery();
+            cmd.ExecuteNonQuery();
 
             return bRet;
         }

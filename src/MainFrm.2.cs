@@ -174,9 +174,9 @@ namespace FirmwareUpgrade
                 // Slot n gets a real lift number only while the selected count is at least n.
                 // Slots beyond the count are written as RECORD_TYPE_UNKNOW, so hidden combos never
                 // leak their values into the record.
-                if (this.liftNum1comboBox.Text.Length > 0 && int.Parse(setLiftNumCombox.Text.ToString()) > 0)
+                if (this.liftNum1comboBox.Text.Length > 0 && int.Parse(setLiftNumCombox.Text) > 0)
                 {
-                    val = int.Parse(this.liftNum1comboBox.Text.ToString());
+                    val = int.Parse(this.liftNum1comboBox.Text);
                     liftCheckInfo[1] = (byte)val;
                 }
                 else
@@ -184,9 +184,9 @@ namespace FirmwareUpgrade
                     liftCheckInfo[1] = RECORD_TYPE_UNKNOW;
                 }
 
-                if (this.liftNum2comboBox.Text.Length > 0 && int.Parse(setLiftNumCombox.Text.ToString()) > 1)
+                if (this.liftNum2comboBox.Text.Length > 0 && int.Parse(setLiftNumCombox.Text) > 1)
                 {
-                    val = int.Parse(this.liftNum2comboBox.Text.ToString());
+                    val = int.Parse(this.liftNum2comboBox.Text);
                     liftCheckInfo[2] = (byte)val;
                 }
                 else
@@ -194,45 +194,45 @@ namespace FirmwareUpgrade
                     liftCheckInfo[2] = RECORD_TYPE_UNKNOW;
                 }
 
-                if (this.liftNum3comboBox.Text.Length > 0 && int.Parse(setLiftNumCombox.Text.ToString()) > 2)
+                if (this.liftNum3comboBox.Text.Length > 0 && int.Parse(setLiftNumCombox.Text) > 2)
                 {
-                    val = int.Parse(this.liftNum3comboBox.Text.ToString());
+                    val = int.Parse(this.liftNum3comboBox.Text);
                     liftCheckInfo[3] = (byte)val;
                 }
                 else
                 {
                     liftCheckInfo[3] = RECORD_TYPE_UNKNOW;
                 }
-                if (this.liftNum4comboBox.Text.Length > 0 && int.Parse(setLiftNumCombox.Text.ToString()) > 3)
+                if (this.liftNum4comboBox.Text.Length > 0 && int.Parse(setLiftNumCombox.Text) > 3)
                 {
-                    val = int.Parse(this.liftNum4comboBox.Text.ToString());
+                    val = int.Parse(this.liftNum4comboBox.Text);
                     liftCheckInfo[4] = (byte)val;
                 }
                 else
                 {
                     liftCheckInfo[4] = RECORD_TYPE_UNKNOW;
                 }
-                if (this.liftNum5comboBox.Text.Length > 0 && int.Parse(setLiftNumCombox.Text.ToString()) > 4)
+                if (this.liftNum5comboBox.Text.Length > 0 && int.Parse(setLiftNumCombox.Text) > 4)
                 {
-                    val = int.Parse(this.liftNum5comboBox.Text.ToString());
+                    val = int.Parse(this.liftNum5comboBox.Text);
                     liftCheckInfo[5] = (byte)val;
                 }
                 else
                 {
                     liftCheckInfo[5] = RECORD_TYPE_UNKNOW;
                 }
-                if (this.liftNum6comboBox.Text.Length > 0 && int.Parse(setLiftNumCombox.Text.ToString()) > 5)
+                if (this.liftNum6comboBox.Text.Length > 0 && int.Parse(setLiftNumCombox.Text) > 5)
                 {
-                    val = int.Parse(this.liftNum6comboBox.Text.ToString());
+                    val = int.Parse(this.liftNum6comboBox.Text);
                     liftCheckInfo[6] = (byte)val;
                 }
                 else
                 {
                     liftCheckInfo[6] = RECORD_TYPE_UNKNOW;
                 }
-                if (this.liftNum7comboBox.Text.Length > 0 && int.Parse(setLiftNumCombox.Text.ToString()) > 6)
+                if (this.liftNum7comboBox.Text.Length > 0 && int.Parse(setLiftNumCombox.Text) > 6)
                 {
-                    val = int.Parse(this.liftNum7comboBox.Text.ToString());
+                    val = int.Parse(this.liftNum7comboBox.Text);
                     liftCheckInfo[7] = (byte)val;
                 }
                 else
@@ -252,7 +252,7 @@ namespace FirmwareUpgrade
             // The trailing two bytes are always zero, whatever the checkbox state.
             for (int j = 8; j < 10; j++)
             {
-                liftCheckInfo[j] = (byte)(0);
+                liftCheckInfo[j] = 0;
             }
         }
 

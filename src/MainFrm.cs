@@ -434,7 +434,7 @@ namespace FirmwareUpgrade
 
             switch (RevBuf.Handle)
             {
-                case 0xC1://device status
+                case UART_CMD.HANDLE_CHECK_VERSION://device status
                     byte[] devSt = RevBuf.Buf;
                     // The version byte packs major and minor into one nibble each. For example,
                     // 0x23 gives a high nibble of 2 and a low nibble of 3, shown as "V2.3". Each
@@ -521,7 +521,7 @@ namespace FirmwareUpgrade
                 // Download chain step: the reply to the previous download leads here. The
                 // lift-check block is rebuilt from the UI and sent, and the device's reply is fed
                 // back through ParseFrame, which moves on to the next handle.
-                case 0x80://liftCheckInfo-82
+                case UART_CMD.HANDLE_DOWNLOAD_BASE_CONF://liftCheckInfo-82
                     GetLiftCheckData();
                     PrintMsg("Downloading liftCheckInfo-82,please wait...", 0);
                     // The call blocks for up to 3000 ms. On timeout the chain stops here and the
@@ -541,7 +541,7 @@ namespace FirmwareUpgrade
                 // Upload chain step: this reply carries the 20-byte base lift settings. They are
                 // stored, and then the lift-check block is requested. Buf must hold at least 20
                 // bytes.
-                case 0x81://liftCheckInfo-83
+                case UART_CMD.HANDLE_UPLOAD_BASE_CONF://liftCheckInfo-83
                     byte[] liftSetInfo = RevBuf.Buf;
                     liftInfo = new byte[20];
                     for (int i = 0; i < 20; i++)
@@ -571,7 +571,7 @@ namespace FirmwareUpgrade
 
                 // Download chain step for the double-open-door block. It follows the lift-check
                 // download and comes before the room-call download.
-                case 0x82://doubOpenDoorInfo-84
+                case UART_CMD.HANDLE_DOWNLOAD_LIFT_CONF://doubOpenDoorInfo-84
                     GetDoubOpenDoorData();
                     PrintMsg("Downloading doubOpenDoorInfo-84,please wait...", 0);
                     if (ComPort.SendLiftCmd(UART_CMD.HANDLE_DOWNLOAD_DOD_CONF, doubOpenDoorInfo, 3000, out vRevLiftBuf) == true)
@@ -589,7 +589,7 @@ namespace FirmwareUpgrade
                 // Upload reply handling is shifted by one step: the payload of this reply is the
                 // 10-byte lift-check block requested in the previous step. It goes into
                 // liftCheckInfo, not into the door block named in the label.
-                case 0x83://doubOpenDoorInfo-85
+                case UART_CMD.HANDLE_UPLOAD_LIFT_CONF://doubOpenDoorInfo-85
                     byte[] doubOpenDoorSetInfo = RevBuf.Buf;
                     liftCheckInfo = new byte[10];
                     for (int i = 0; i < 10; i++)
@@ -619,7 +619,7 @@ namespace FirmwareUpgrade
 
                 // Download chain step for the room-call-lift block. It is followed by the virtual
                 // room number download.
-                case 0x84://roomCallLiftInfo-86
+                case UART_CMD.HANDLE_DOWNLOAD_DOD_CONF://roomCallLiftInfo-86
                     GetRoomCallLiftData();
                     PrintMsg("Downloading roomCallLiftInfo-86,please wait...", 0);
                     if (ComPort.SendLiftCmd(UART_CMD.HANDLE_DOWNLOAD_RCL_CONF, roomCallLiftInfo, 3000, out vRevLiftBuf) == true)
@@ -635,7 +635,7 @@ namespace FirmwareUpgrade
                     break;
 
                 // Carries the 40-byte double-open-door block requested in the previous step.
-                case 0x85://roomCallLiftInfo-87
+                case UART_CMD.HANDLE_UPLOAD_DOD_CONF://roomCallLiftInfo-87
                     byte[] roomCallLiftSetInfo = RevBuf.Buf;
                     doubOpenDoorInfo = new byte[40];
                     for (int i = 0; i < 40; i++)
@@ -664,7 +664,7 @@ namespace FirmwareUpgrade
 
                 // Last download step: the virtual room number block. The reply to it arrives as
                 // 0x88.
-                case 0x86://vRoomNumInfo-88
+                case UART_CMD.HANDLE_DOWNLOAD_RCL_CONF://vRoomNumInfo-88
                     GetVRoomNumData();
                     PrintMsg("Downloading vRoomNumInfo-88,please wait...", 0);
                     if (ComPort.SendLiftCmd(UART_CMD.HANDLE_DOWNLOAD_VRN_CONF, vRoomNumInfo, 3000, out vRevLiftBuf) == true)
@@ -680,7 +680,7 @@ namespace FirmwareUpgrade
                     break;
 
                 // Carries the 30-byte room-call-lift block requested in the previous step.
-                case 0x87://vRoomNumInfo-89
+                case UART_CMD.HANDLE_UPLOAD_RCL_CONF://vRoomNumInfo-89
                     byte[] vRoomNumSetInfo = RevBuf.Buf;
                     roomCallLiftInfo = new byte[30];
                     for (int i = 0; i < 30; i++)
@@ -709,12 +709,12 @@ namespace FirmwareUpgrade
                     break;
 
                 // End of the download chain. Nothing more is sent.
-                case 0x88://90
+                case UART_CMD.HANDLE_DOWNLOAD_VRN_CONF://90
                     PrintMsg("Download complete.", 0);//90
                     break;
                 // End of the upload chain: this reply carries the 220-byte virtual room number
                 // block. Buf must hold at least 220 bytes.
-                case 0x89://91
+                case UART_CMD.HANDLE_UPLOAD_VRN_CONF://91
                     byte[] vRoomNumSetInfoDone = RevBuf.Buf;
                     vRoomNumInfo = new byte[220];
                     for (int i = 0; i < 220; i++)
@@ -849,7 +849,7 @@ namespace FirmwareUpgrade
 
             // The CRC covers the padded image, so the device must check the same padded length
             // that is sent below.
-            UInt16 CRC = (UInt16)ComPort.Calc_CRC(FWData, 0, FWData.Length, 32773);
+            UInt16 CRC = ComPort.Calc_CRC(FWData, 0, FWData.Length, 32773);
             byte[] dat = new byte[6];
 
             // Packs the length as 4 bytes, high byte first, then the CRC as 2 bytes, high byte
@@ -860,7 +860,7 @@ namespace FirmwareUpgrade
             dat[3] = (byte)(FWData.Length & 0xFF);
             dat[4] = (byte)(CRC >> 8 & 0xFF);
             dat[5] = (byte)(CRC & 0xFF);
-            if (!ComPort.SendCmd((byte)0x92, dat))
+            if (!ComPort.SendCmd(0x92, dat))
             {
                 err = "Device feedback timeout, file len=" + FWData.Length + " CRC " + CRC;
                 _syncContext.Post(RefreshMsg, err);
@@ -870,7 +870,7 @@ namespace FirmwareUpgrade
 
             // Sent only after the length and CRC command succeeds. Order: all chunks, then 0x92,
             // then 0x91.
-            if (!ComPort.SendCmd((byte)0x91))
+            if (!ComPort.SendCmd(0x91))
             {
                 err = "Device feedback timeout, file len=" + FWData.Length + " CRC " + CRC;
                 _syncContext.Post(RefreshMsg, err);
@@ -1558,7 +1558,7 @@ namespace FirmwareUpgrade
             {
                 // Non-numeric text throws here. Values above 255 wrap when cast to a byte; for
                 // example, 300 becomes 44.
-                int tempByte = int.Parse(this.thirdPartyDevAddrTextBox.Text.ToString());
+                int tempByte = int.Parse(this.thirdPartyDevAddrTextBox.Text);
                 liftInfo[5] = (byte)tempByte;
             }
             else

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic; 
 using System.IO.Ports;
 using System.Threading;
+using FWUpgradeLib;
 
 namespace FirmwareUpgrade
 {
@@ -228,9 +229,9 @@ namespace FirmwareUpgrade
             int i;
             byte[] da = new byte[len + 6];
             //添加包头
-            da[0] = (byte)0x1b;
-            da[1] = (byte)0x10;
-            da[2] = (byte)Handle;
+            da[0] = 0x1b;
+            da[1] = 0x10;
+            da[2] = Handle;
             da[3] = (byte)len;
             for (i = 0; i < len; i++)
             {
@@ -673,8 +674,8 @@ namespace FirmwareUpgrade
                         // Only these reply handles are queued for CheckAck, and only when they
                         // begin with 'O', 'U' or 'E'. Other complete frames are discarded, though
                         // they still set RevFlag.
-                        if ((RevTmp.Handle >= 0x80 && RevTmp.Handle <= 0x89) ||
-                             RevTmp.Handle == 0xc1 ||
+                        if ((RevTmp.Handle >= UART_CMD.HANDLE_DOWNLOAD_BASE_CONF && RevTmp.Handle <= UART_CMD.HANDLE_UPLOAD_VRN_CONF) ||
+                             RevTmp.Handle == UART_CMD.HANDLE_CHECK_VERSION ||
                              RevTmp.Handle == 0x50)       //03 80
                         {
                             if (RevTmp.Header1 == 'O' || RevTmp.Header1 == 'U' || RevTmp.Header1 == 'E')

@@ -44,13 +44,12 @@ namespace FirmwareUpgrade
         {
             // Until Header1 holds one of the accepted lead bytes, every byte is taken as a new
             // lead byte. A 0xAA lead byte switches to the length-first path below.
-            if (Header1 != 170
-                && Header1 != 79
+            if (Header1 != HEADER1_DEF
                 && Header1 != 79
                 && Header1 != 69
                 && Header1 != 85)
             {
-                if (170 == Da)
+                if (HEADER1_DEF == Da)
                 {
                     IsUpdate = true;
                 }
@@ -59,7 +58,7 @@ namespace FirmwareUpgrade
                     // Any other lead byte forces Header2 to be re-read from the next byte.
                     Header2 = 255;
                 }
-                Header1 = (byte)Da;
+                Header1 = Da;
                 Cnt = 0;
             }
             else if (IsUpdate)
@@ -99,13 +98,12 @@ namespace FirmwareUpgrade
                 return false;
             }
             else if (Header2 != 0x4b
-                     && Header2 != 0x4b
                      && Header2 != 0x52
                      && Header2 != 0x50)
             {
                 // Only the pairs 4F 4B, 45 52 and 55 50 are kept. On a mismatch Header1 is reset
                 // and the next byte restarts the lead-byte search.
-                Header2 = (byte)Da;
+                Header2 = Da;
 
                 if ((Header1 == 0x4f) && (Header2 != 0x4b))
                     Header1 = 0xff;
@@ -220,7 +218,7 @@ namespace FirmwareUpgrade
             ushort crc = 0;
             while (length-- > 0)  //循环调用统计缓冲区内容 
             {
-                byte dat = (byte)data[start++];
+                byte dat = data[start++];
                 for (var i = 8; i > 0; i--)
                 {
                     bool crcTopBit = (crc & 0x8000) != 0;

@@ -117,7 +117,6 @@ namespace FirmwareUpgrade
 
                 //协议配置
                 // 添加多个ConfInfo对象
-                List<ConfInfo> protocol = new List<ConfInfo>();
 
                 // Protocol numbers 1 to 9 are the keys DelCurrProItem matches on. The flag setters
                 // take 0 or 1 in every seeded entry.
